@@ -36,7 +36,7 @@ start() {
   rclone serve webdav "$run/storage" --addr "127.0.0.1:$webdav" --htpasswd "$run/htpasswd" \
     >"$run/webdav.log" 2>&1 & echo $! > "$run/webdav.pid"
   dotnet "$top/stubs/Services/bin/Debug/net10.0/Services.dll" --port "$services" \
-    --users "$top/stubs/data/users.txt" --storage "$run/storage" \
+    --users "$top/stubs/data/users.txt" --storage "$run/storage" --strings "$strings" \
     --shares "$run/shares.txt" --outbox "$run/outbox.txt" >"$run/services.log" 2>&1 & echo $! > "$run/services.pid"
   wait_port "$webdav"; wait_port "$services"
 }

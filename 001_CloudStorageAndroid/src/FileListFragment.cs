@@ -155,7 +155,7 @@ namespace CloudStorage_Android
 				dialog.SetPositiveButton(Resource.String.no_local_file_exists_download, (object sender, DialogClickEventArgs args) => {
 					// No finish handler is attached, so the list is not refreshed and the file is
 					// not opened when the download ends.
-					var downloadFile = new BackgroundWork(BackgroundWork.DownloadFileToCache);
+					var downloadFile = new BackgroundWork(BackgroundWork.DownloadWork);
 					downloadFile.Execute(selectedFile.ToString());
 				});
 				dialog.Create().Show();
@@ -232,7 +232,7 @@ namespace CloudStorage_Android
 						// nothing to paste again.
 						ClipboardManager.SelectedFiles.Clear();
 
-						var copyFiles = new BackgroundWork(BackgroundWork.MoveSingleFile);
+						var copyFiles = new BackgroundWork(BackgroundWork.MoveWork);
 						copyFiles.OnSingleFileTaskFinish += OnTaskFinished;
 						copyFiles.Execute(fileToMove, _selectedItem.ToString());
 					});
@@ -242,7 +242,7 @@ namespace CloudStorage_Android
 				} else {
 					ClipboardManager.SelectedFiles.Clear();
 
-					var copyFiles = new BackgroundWork(BackgroundWork.MoveSingleFile);
+					var copyFiles = new BackgroundWork(BackgroundWork.MoveWork);
 					copyFiles.OnSingleFileTaskFinish += OnTaskFinished;
 					copyFiles.Execute(fileToMove, _selectedItem.ToString());
 				}
@@ -269,7 +269,7 @@ namespace CloudStorage_Android
 				deleteAlert.SetCancelable(true);
 				deleteAlert.SetNegativeButton(Resource.String.cancel_dialog_action, (object sender, DialogClickEventArgs args) => {});
 				deleteAlert.SetPositiveButton(Resource.String.delete_dialog_action, (object sender, DialogClickEventArgs args) => {
-					var deleteSingleFile = new BackgroundWork(BackgroundWork.DeleteSingleFile);
+					var deleteSingleFile = new BackgroundWork(BackgroundWork.DeleteWork);
 					deleteSingleFile.OnSingleFileTaskFinish += OnTaskFinished;
 					deleteSingleFile.Execute(_selectedItem.ToString());					
 				});
@@ -308,7 +308,7 @@ namespace CloudStorage_Android
 							dialog.SetCancelable(true);
 							dialog.SetNegativeButton(Resource.String.cancel_dialog_action, (object sender, DialogClickEventArgs args) => {});
 							dialog.SetPositiveButton(Resource.String.continue_dialog_action, (object sender, DialogClickEventArgs args) => {
-								var renameFile = new BackgroundWork(BackgroundWork.RenameSingleFile);
+								var renameFile = new BackgroundWork(BackgroundWork.RenameWork);
 								renameFile.OnSingleFileTaskFinish += OnTaskFinished;
 								renameFile.Execute(fileName, input.Text);
 							});
@@ -316,7 +316,7 @@ namespace CloudStorage_Android
 							alert.Window.SetSoftInputMode(SoftInput.StateHidden);
 							alert.Show();
 						} else {
-							var renameFile = new BackgroundWork(BackgroundWork.RenameSingleFile);
+							var renameFile = new BackgroundWork(BackgroundWork.RenameWork);
 							renameFile.OnSingleFileTaskFinish += OnTaskFinished;
 							renameFile.Execute(fileName, input.Text);
 						}
@@ -341,7 +341,7 @@ namespace CloudStorage_Android
 					dialog.SetPositiveButton(Resource.String.continue_dialog_action, (object sender, DialogClickEventArgs args) => {
 						ClipboardManager.SelectedFiles.Clear();
 
-						var copyFiles = new BackgroundWork(BackgroundWork.MoveSingleFile);
+						var copyFiles = new BackgroundWork(BackgroundWork.MoveWork);
 						copyFiles.OnSingleFileTaskFinish += OnTaskFinished;
 						copyFiles.Execute(fileToMove, _selectedItem.ToString());
 					});
@@ -351,7 +351,7 @@ namespace CloudStorage_Android
 				} else {
 					ClipboardManager.SelectedFiles.Clear();
 
-					var copyFiles = new BackgroundWork(BackgroundWork.MoveSingleFile);
+					var copyFiles = new BackgroundWork(BackgroundWork.MoveWork);
 					copyFiles.OnSingleFileTaskFinish += OnTaskFinished;
 					copyFiles.Execute(fileToMove, _selectedItem.ToString());
 				}
@@ -423,7 +423,7 @@ namespace CloudStorage_Android
 							alertd.Window.SetSoftInputMode(SoftInput.StateHidden);
 							alertd.Show();
 						} else {
-							var createFolder = new BackgroundWork(BackgroundWork.CreateSingleFolder);
+							var createFolder = new BackgroundWork(BackgroundWork.CreateDirWork);
 							createFolder.OnSingleFileTaskFinish += OnTaskFinished;
 							createFolder.Execute(CurrentPath, input.Text);
 						}
@@ -501,7 +501,7 @@ namespace CloudStorage_Android
 							dialog.SetCancelable(true);
 							dialog.SetNegativeButton(Resource.String.cancel_dialog_action, (object sender, DialogClickEventArgs args) => {});
 							dialog.SetPositiveButton(Resource.String.continue_dialog_action, (object sender, DialogClickEventArgs args) => {
-								var uploadFile = new BackgroundWork(BackgroundWork.UploadSingleLocalFile);
+								var uploadFile = new BackgroundWork(BackgroundWork.UploadWork);
 								uploadFile.OnSingleFileTaskFinish += OnTaskFinished;
 								uploadFile.Execute(fileName, remoteFilePath);
 							});
@@ -510,7 +510,7 @@ namespace CloudStorage_Android
 							
 							alert.Show();
 						} else {
-							var uploadFile = new BackgroundWork(BackgroundWork.UploadSingleLocalFile);
+							var uploadFile = new BackgroundWork(BackgroundWork.UploadWork);
 							uploadFile.OnSingleFileTaskFinish += OnTaskFinished;
 							uploadFile.Execute(fileName, remoteFilePath);
 						}
@@ -575,7 +575,7 @@ namespace CloudStorage_Android
 		public void RefreshCurrentDir() {
 			// Each call starts a new task and replaces the field without stopping earlier ones.
 			// Stale results are filtered out in OnFilesRefreshed.
-			_refreshTask = new BackgroundWork(BackgroundWork.RefreshDirectoryView);
+			_refreshTask = new BackgroundWork(BackgroundWork.RefreshDirWork);
 			_refreshTask.OnFinishTask += OnFilesRefreshed;
 			_refreshTask.Execute(_currentPath);
 		}

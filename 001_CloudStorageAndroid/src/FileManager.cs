@@ -84,9 +84,10 @@ namespace CloudStorage_Android
 						FetchDir ("/");
 				}
 
-				public static void Initialice (string user, string password, string server, string wsserver)
+				public static FileManager Initialice (string user, string password, string server, string wsserver)
 				{
 						instance = new FileManager (user, password, server, wsserver);
+						return instance;
 				}
 
 				public static FileManager GetInstance ()

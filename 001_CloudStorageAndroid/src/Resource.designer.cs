@@ -36,7 +36,7 @@ namespace CloudStorage_Android {
 			public const int short_settings_values = 2131099651;
 			
 			// aapt resource value: 0x7f060001
-			public const int upload_options = 2131099649;
+			public const int single_select_upload = 2131099649;
 			
 			static Array() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -154,6 +154,9 @@ namespace CloudStorage_Android {
 			// aapt resource value: 0x7f070017
 			public const int text = 2131165207;
 			
+			// aapt resource value: 0x7f070023
+			public const int text_item_hidden = 2131165219;
+			
 			// aapt resource value: 0x7f070016
 			public const int transgray = 2131165206;
 			
@@ -192,13 +195,13 @@ namespace CloudStorage_Android {
 			public const int appicon = 2130837509;
 			
 			// aapt resource value: 0x7f020006
-			public const int avi_file = 2130837510;
+			public const int ico_avi = 2130837510;
 			
 			// aapt resource value: 0x7f020007
-			public const int back = 2130837511;
+			public const int folder_cloud = 2130837511;
 			
 			// aapt resource value: 0x7f020008
-			public const int bmp_file = 2130837512;
+			public const int ico_bmp = 2130837512;
 			
 			// aapt resource value: 0x7f020009
 			public const int btn_check_holo_dark = 2130837513;
@@ -426,28 +429,28 @@ namespace CloudStorage_Android {
 			public const int css_file = 2130837587;
 			
 			// aapt resource value: 0x7f020054
-			public const int doc_file = 2130837588;
+			public const int ico_doc = 2130837588;
 			
 			// aapt resource value: 0x7f020055
 			public const int edit_text_holo_dark = 2130837589;
 			
 			// aapt resource value: 0x7f020056
-			public const int fla_file = 2130837590;
+			public const int ico_fla = 2130837590;
 			
 			// aapt resource value: 0x7f020057
-			public const int folder = 2130837591;
+			public const int ico_dir = 2130837591;
 			
 			// aapt resource value: 0x7f020058
-			public const int folder_full = 2130837592;
+			public const int ico_dircontent = 2130837592;
 			
 			// aapt resource value: 0x7f020059
-			public const int full_page = 2130837593;
+			public const int icon_file = 2130837593;
 			
 			// aapt resource value: 0x7f02005a
-			public const int gif_file = 2130837594;
+			public const int ico_gif = 2130837594;
 			
 			// aapt resource value: 0x7f02005b
-			public const int html_file = 2130837595;
+			public const int ico_html = 2130837595;
 			
 			// aapt resource value: 0x7f02005c
 			public const int ic_action_app = 2130837596;
@@ -461,6 +464,9 @@ namespace CloudStorage_Android {
 			// aapt resource value: 0x7f02005f
 			public const int ic_action_refresh = 2130837599;
 			
+			// aapt resource value: 0x7f0200c8
+			public const int ic_action_search = 2130837704;
+			
 			// aapt resource value: 0x7f020060
 			public const int ic_action_user = 2130837600;
 			
@@ -468,7 +474,7 @@ namespace CloudStorage_Android {
 			public const int ic_launcher = 2130837601;
 			
 			// aapt resource value: 0x7f020062
-			public const int ic_menu_group = 2130837602;
+			public const int contact_info_menu = 2130837602;
 			
 			// aapt resource value: 0x7f020063
 			public const int ic_menu_new_folder = 2130837603;
@@ -477,19 +483,19 @@ namespace CloudStorage_Android {
 			public const int ic_menu_refresh = 2130837604;
 			
 			// aapt resource value: 0x7f020065
-			public const int ic_menu_user = 2130837605;
+			public const int user_info_menu = 2130837605;
 			
 			// aapt resource value: 0x7f020066
-			public const int ic_stat_notification = 2130837606;
+			public const int NavigationInfo = 2130837606;
 			
 			// aapt resource value: 0x7f020067
-			public const int ico_file = 2130837607;
+			public const int ico_ico = 2130837607;
 			
 			// aapt resource value: 0x7f020068
-			public const int jpg_file = 2130837608;
+			public const int ico_jpg = 2130837608;
 			
 			// aapt resource value: 0x7f020069
-			public const int js_file = 2130837609;
+			public const int ico_javascript = 2130837609;
 			
 			// aapt resource value: 0x7f02006a
 			public const int list_focused_holo = 2130837610;
@@ -519,7 +525,7 @@ namespace CloudStorage_Android {
 			public const int list_selector_holo_dark = 2130837618;
 			
 			// aapt resource value: 0x7f020073
-			public const int logo = 2130837619;
+			public const int icon = 2130837619;
 			
 			// aapt resource value: 0x7f020074
 			public const int menu_dropdown_panel_caltetix = 2130837620;
@@ -528,34 +534,34 @@ namespace CloudStorage_Android {
 			public const int menu_hardkey_panel_caltetix = 2130837621;
 			
 			// aapt resource value: 0x7f020076
-			public const int mov_file = 2130837622;
+			public const int ico_mov = 2130837622;
 			
 			// aapt resource value: 0x7f020077
-			public const int mp3_file = 2130837623;
+			public const int ico_music = 2130837623;
 			
 			// aapt resource value: 0x7f020078
-			public const int new_page = 2130837624;
+			public const int ic_answer_reject = 2130837624;
 			
 			// aapt resource value: 0x7f020079
-			public const int notif_icon = 2130837625;
+			public const int culb_logo = 2130837625;
 			
 			// aapt resource value: 0x7f02007a
-			public const int open_folder = 2130837626;
+			public const int icon_folder_up = 2130837626;
 			
 			// aapt resource value: 0x7f02007b
 			public const int open_folder_full = 2130837627;
 			
 			// aapt resource value: 0x7f02007c
-			public const int pdf_file = 2130837628;
+			public const int ico_pdf = 2130837628;
 			
 			// aapt resource value: 0x7f02007d
-			public const int php_file = 2130837629;
+			public const int ico_php = 2130837629;
 			
 			// aapt resource value: 0x7f02007e
-			public const int png_file = 2130837630;
+			public const int ico_png = 2130837630;
 			
 			// aapt resource value: 0x7f02007f
-			public const int ppt_file = 2130837631;
+			public const int ico_ppt = 2130837631;
 			
 			// aapt resource value: 0x7f020080
 			public const int pressed_background_caltetix = 2130837632;
@@ -615,7 +621,7 @@ namespace CloudStorage_Android {
 			public const int progressbar_indeterminate_holo8 = 2130837650;
 			
 			// aapt resource value: 0x7f020093
-			public const int psd_file = 2130837651;
+			public const int ico_psd = 2130837651;
 			
 			// aapt resource value: 0x7f020094
 			public const int scrubber_control_disabled_holo = 2130837652;
@@ -696,7 +702,7 @@ namespace CloudStorage_Android {
 			public const int splash = 2130837677;
 			
 			// aapt resource value: 0x7f0200ae
-			public const int swf_file = 2130837678;
+			public const int ico_swf = 2130837678;
 			
 			// aapt resource value: 0x7f0200af
 			public const int tab_indicator_ab_caltetix = 2130837679;
@@ -747,13 +753,13 @@ namespace CloudStorage_Android {
 			public const int textfield_focused_holo_light = 2130837694;
 			
 			// aapt resource value: 0x7f0200bf
-			public const int tiff_file = 2130837695;
+			public const int ico_tiff = 2130837695;
 			
 			// aapt resource value: 0x7f0200c0
-			public const int ttf_file = 2130837696;
+			public const int ico_psf = 2130837696;
 			
 			// aapt resource value: 0x7f0200c1
-			public const int txt_file = 2130837697;
+			public const int ico_txt = 2130837697;
 			
 			// aapt resource value: 0x7f0200c2
 			public const int vendorlogo = 2130837698;
@@ -762,16 +768,16 @@ namespace CloudStorage_Android {
 			public const int warning = 2130837699;
 			
 			// aapt resource value: 0x7f0200c4
-			public const int wav_file = 2130837700;
+			public const int ico_wav = 2130837700;
 			
 			// aapt resource value: 0x7f0200c5
-			public const int xls_file = 2130837701;
+			public const int ico_xls = 2130837701;
 			
 			// aapt resource value: 0x7f0200c6
-			public const int xml_file = 2130837702;
+			public const int ico_xml = 2130837702;
 			
 			// aapt resource value: 0x7f0200c7
-			public const int zip_file = 2130837703;
+			public const int ico_zip = 2130837703;
 			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -787,19 +793,19 @@ namespace CloudStorage_Android {
 			public const int LoginBtnLogin = 2131492894;
 			
 			// aapt resource value: 0x7f0c001b
-			public const int LoginEditPwd = 2131492891;
+			public const int txtLoginPwd = 2131492891;
 			
 			// aapt resource value: 0x7f0c001a
-			public const int LoginEditUser = 2131492890;
+			public const int txtLoginUser = 2131492890;
 			
 			// aapt resource value: 0x7f0c001c
-			public const int LoginPasswordRecover = 2131492892;
+			public const int txtLogintPasswordRecover = 2131492892;
 			
 			// aapt resource value: 0x7f0c001d
-			public const int LoginSaveCb = 2131492893;
+			public const int cbLoginAutoLog = 2131492893;
 			
 			// aapt resource value: 0x7f0c0005
-			public const int ab_icon = 2131492869;
+			public const int ibBackpath = 2131492869;
 			
 			// aapt resource value: 0x7f0c0027
 			public const int banner_frame = 2131492903;
@@ -808,37 +814,37 @@ namespace CloudStorage_Android {
 			public const int banner_web_view = 2131492904;
 			
 			// aapt resource value: 0x7f0c0048
-			public const int btn_finish_share = 2131492936;
+			public const int btn_shareFile = 2131492936;
 			
 			// aapt resource value: 0x7f0c0003
-			public const int chk_multiselect = 2131492867;
+			public const int fileCheck = 2131492867;
 			
 			// aapt resource value: 0x7f0c004d
-			public const int context_delete_dir = 2131492941;
+			public const int delete = 2131492941;
 			
 			// aapt resource value: 0x7f0c0052
-			public const int context_delete_file = 2131492946;
+			public const int host_delete_share = 2131492946;
 			
 			// aapt resource value: 0x7f0c004f
-			public const int context_move_dir = 2131492943;
+			public const int cut_file = 2131492943;
 			
 			// aapt resource value: 0x7f0c0054
-			public const int context_move_file = 2131492948;
+			public const int host_cut_share = 2131492948;
 			
 			// aapt resource value: 0x7f0c0051
-			public const int context_paste_dir = 2131492945;
+			public const int move_file = 2131492945;
 			
 			// aapt resource value: 0x7f0c004e
-			public const int context_rename_dir = 2131492942;
+			public const int rename = 2131492942;
 			
 			// aapt resource value: 0x7f0c0053
-			public const int context_rename_file = 2131492947;
+			public const int host_rename_share = 2131492947;
 			
 			// aapt resource value: 0x7f0c0050
-			public const int context_share_dir = 2131492944;
+			public const int share_file = 2131492944;
 			
 			// aapt resource value: 0x7f0c0055
-			public const int context_share_file = 2131492949;
+			public const int host_share = 2131492949;
 			
 			// aapt resource value: 0x7f0c0008
 			public const int dialog_acept_b = 2131492872;
@@ -853,58 +859,61 @@ namespace CloudStorage_Android {
 			public const int faq_header_layout = 2131492868;
 			
 			// aapt resource value: 0x7f0c0012
-			public const int fdButtonCancel = 2131492882;
+			public const int buttonCancel = 2131492882;
 			
 			// aapt resource value: 0x7f0c0013
-			public const int fdButtonCreate = 2131492883;
+			public const int buttonCreate = 2131492883;
 			
 			// aapt resource value: 0x7f0c000d
-			public const int fdButtonNew = 2131492877;
+			public const int buttonCreateFolder = 2131492877;
 			
 			// aapt resource value: 0x7f0c000e
-			public const int fdButtonSelect = 2131492878;
+			public const int buttonConfirm = 2131492878;
 			
 			// aapt resource value: 0x7f0c0011
 			public const int fdEditTextFile = 2131492881;
 			
 			// aapt resource value: 0x7f0c000f
-			public const int fdLinearLayoutCreate = 2131492879;
+			public const int layoutCreate = 2131492879;
 			
 			// aapt resource value: 0x7f0c000b
 			public const int fdLinearLayoutList = 2131492875;
 			
 			// aapt resource value: 0x7f0c000c
-			public const int fdLinearLayoutSelect = 2131492876;
+			public const int layoutSelect = 2131492876;
 			
 			// aapt resource value: 0x7f0c0015
-			public const int fdrowimage = 2131492885;
+			public const int filemanagerrowimage1 = 2131492885;
 			
 			// aapt resource value: 0x7f0c0016
-			public const int fdrowtext = 2131492886;
+			public const int filemanagerrowfilename = 2131492886;
 			
 			// aapt resource value: 0x7f0c0026
-			public const int folder_detail_fragment = 2131492902;
+			public const int fragmentContainer = 2131492902;
 			
 			// aapt resource value: 0x7f0c002a
-			public const int folder_root_fragment = 2131492906;
+			public const int fragmentSearchListView = 2131492906;
 			
 			// aapt resource value: 0x7f0c0036
-			public const int footer_upload_cancel = 2131492918;
+			public const int cs_btnCancelF = 2131492918;
 			
 			// aapt resource value: 0x7f0c0035
-			public const int footer_upload_ok = 2131492917;
+			public const int cs_btnUploadF = 2131492917;
 			
 			// aapt resource value: 0x7f0c0031
 			public const int footer_upload_share = 2131492913;
 			
+			// aapt resource value: 0x7f0c005b
+			public const int fragment2 = 2131492955;
+			
 			// aapt resource value: 0x7f0c0006
-			public const int help_webview = 2131492870;
+			public const int layout_tos_content = 2131492870;
 			
 			// aapt resource value: 0x7f0c0023
 			public const int imageView1 = 2131492899;
 			
 			// aapt resource value: 0x7f0c0000
-			public const int img_file_type = 2131492864;
+			public const int fileImage = 2131492864;
 			
 			// aapt resource value: 0x7f0c0022
 			public const int linearLayout1 = 2131492898;
@@ -916,10 +925,10 @@ namespace CloudStorage_Android {
 			public const int login_header_layout = 2131492887;
 			
 			// aapt resource value: 0x7f0c0020
-			public const int login_help = 2131492896;
+			public const int LoginBtnHelp = 2131492896;
 			
 			// aapt resource value: 0x7f0c0021
-			public const int login_help_label = 2131492897;
+			public const int txtLoginHelp = 2131492897;
 			
 			// aapt resource value: 0x7f0c0018
 			public const int login_icon = 2131492888;
@@ -928,7 +937,7 @@ namespace CloudStorage_Android {
 			public const int login_input_layout = 2131492889;
 			
 			// aapt resource value: 0x7f0c0029
-			public const int main_file_viewer = 2131492905;
+			public const int webLoaderDocument = 2131492905;
 			
 			// aapt resource value: 0x7f0c0024
 			public const int main_header_layout = 2131492900;
@@ -937,37 +946,40 @@ namespace CloudStorage_Android {
 			public const int main_icon = 2131492915;
 			
 			// aapt resource value: 0x7f0c0057
-			public const int menu_mkdir = 2131492951;
+			public const int createFolder = 2131492951;
 			
 			// aapt resource value: 0x7f0c0056
-			public const int menu_refresh = 2131492950;
+			public const int refresh = 2131492950;
 			
 			// aapt resource value: 0x7f0c0059
-			public const int menu_search = 2131492953;
+			public const int metSearch = 2131492953;
 			
 			// aapt resource value: 0x7f0c005a
-			public const int menu_settings = 2131492954;
+			public const int metSettings = 2131492954;
 			
 			// aapt resource value: 0x7f0c0058
-			public const int menu_upload = 2131492952;
+			public const int uploadFile = 2131492952;
 			
 			// aapt resource value: 0x7f0c002b
-			public const int notification_status_icon = 2131492907;
+			public const int image = 2131492907;
 			
 			// aapt resource value: 0x7f0c002e
-			public const int notification_status_progress = 2131492910;
+			public const int progress_bar = 2131492910;
 			
 			// aapt resource value: 0x7f0c002d
-			public const int notification_status_progress_text = 2131492909;
+			public const int progress_text = 2131492909;
 			
 			// aapt resource value: 0x7f0c002c
-			public const int notification_status_text = 2131492908;
+			public const int text = 2131492908;
 			
 			// aapt resource value: 0x7f0c0014
 			public const int path = 2131492884;
 			
+			// aapt resource value: 0x7f0c005c
+			public const int pathText = 2131492956;
+			
 			// aapt resource value: 0x7f0c0025
-			public const int path_label = 2131492901;
+			public const int txtCurrentPath = 2131492901;
 
 			// aapt resource value: 0x7f0c000a
 			public const int relativeLayout01 = 2131492874;
@@ -988,13 +1000,13 @@ namespace CloudStorage_Android {
 			public const int sendtocs_header_layout = 2131492914;
 			
 			// aapt resource value: 0x7f0c0034
-			public const int sendtocs_path_label = 2131492916;
+			public const int cs_txtPath = 2131492916;
 			
 			// aapt resource value: 0x7f0c0045
-			public const int share_add_contact = 2131492933;
+			public const int btn_addContact = 2131492933;
 			
 			// aapt resource value: 0x7f0c0043
-			public const int share_comentary = 2131492931;
+			public const int et_comentary = 2131492931;
 			
 			// aapt resource value: 0x7f0c0047
 			public const int share_finish_btn = 2131492935;
@@ -1003,31 +1015,31 @@ namespace CloudStorage_Android {
 			public const int share_large_buttons = 2131492924;
 			
 			// aapt resource value: 0x7f0c0039
-			public const int share_large_header = 2131492921;
+			public const int ll_tabHeader = 2131492921;
 			
 			// aapt resource value: 0x7f0c004a
 			public const int share_main_icon = 2131492938;
 			
 			// aapt resource value: 0x7f0c0038
-			public const int share_main_layout = 2131492920;
+			public const int ll_share = 2131492920;
 			
 			// aapt resource value: 0x7f0c0041
-			public const int share_password = 2131492929;
+			public const int et_password = 2131492929;
 			
 			// aapt resource value: 0x7f0c004b
-			public const int share_readonly_switch = 2131492939;
+			public const int swt_updateOrReadOnly = 2131492939;
 			
 			// aapt resource value: 0x7f0c003f
-			public const int share_readonly_toggle = 2131492927;
+			public const int tbtn_updateOrReadOnly = 2131492927;
 			
 			// aapt resource value: 0x7f0c0044
-			public const int tab1 = 2131492932;
+			public const int lv_users = 2131492932;
 			
 			// aapt resource value: 0x7f0c003d
-			public const int tab2 = 2131492925;
+			public const int lv_settings = 2131492925;
 			
 			// aapt resource value: 0x7f0c0037
-			public const int tabhost = 2131492919;
+			public const int tbh_list = 2131492919;
 			
 			// aapt resource value: 0x7f0c0049
 			public const int textView1 = 2131492937;
@@ -1051,10 +1063,10 @@ namespace CloudStorage_Android {
 			public const int title = 2131492940;
 			
 			// aapt resource value: 0x7f0c0001
-			public const int txt_file_name = 2131492865;
+			public const int fileName = 2131492865;
 			
 			// aapt resource value: 0x7f0c0002
-			public const int txt_file_size = 2131492866;
+			public const int fileSize = 2131492866;
 			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1067,10 +1079,16 @@ namespace CloudStorage_Android {
 		public class Integer {
 			
 			// aapt resource value: 0x7f090000
-			public const int faq_category_phone = 2131296256;
+			public const int faq_version = 2131296256;
 			
 			// aapt resource value: 0x7f090001
-			public const int faq_category_tablet = 2131296257;
+			public const int faq_version_multifrag = 2131296257;
+			
+			// aapt resource value: 0x7f090002
+			public const int multiSize = 2131296258;
+			
+			// aapt resource value: 0x7f090003
+			public const int privateSize = 2131296259;
 			
 			static Integer() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1082,14 +1100,17 @@ namespace CloudStorage_Android {
 		
 		public class Layout {
 			
+			// aapt resource value: 0x7f03000f
+			public const int ContactBoxItem = 2130903055;
+			
 			// aapt resource value: 0x7f030000
-			public const int file_row = 2130903040;
+			public const int FileTableRow2 = 2130903040;
 			
 			// aapt resource value: 0x7f030001
 			public const int filelist_frame = 2130903041;
 			
 			// aapt resource value: 0x7f030002
-			public const int help_layout = 2130903042;
+			public const int layout_tos = 2130903042;
 			
 			// aapt resource value: 0x7f030003
 			public const int index_frame = 2130903043;
@@ -1098,31 +1119,31 @@ namespace CloudStorage_Android {
 			public const int input_layout = 2130903044;
 			
 			// aapt resource value: 0x7f030005
-			public const int list_item = 2130903045;
+			public const int listitem = 2130903045;
 			
 			// aapt resource value: 0x7f030006
-			public const int localfile_layout = 2130903046;
+			public const int layout_filemanager = 2130903046;
 			
 			// aapt resource value: 0x7f030007
-			public const int localfile_row_layout = 2130903047;
+			public const int layout_filemanager_row = 2130903047;
 			
 			// aapt resource value: 0x7f030008
-			public const int login = 2130903048;
+			public const int Login = 2130903048;
 			
 			// aapt resource value: 0x7f030009
 			public const int Main = 2130903049;
 			
 			// aapt resource value: 0x7f03000a
-			public const int progress_notification_layout = 2130903050;
+			public const int download_progress_layout = 2130903050;
 			
 			// aapt resource value: 0x7f03000b
-			public const int search_file_layout = 2130903051;
+			public const int SearchFileActivity_browse = 2130903051;
 			
 			// aapt resource value: 0x7f03000c
-			public const int send_to_cs_diag = 2130903052;
+			public const int LocationActivity_browse = 2130903052;
 			
 			// aapt resource value: 0x7f03000d
-			public const int share_layout = 2130903053;
+			public const int ShareActivity_share = 2130903053;
 			
 			// aapt resource value: 0x7f03000e
 			public const int tab_indicator = 2130903054;
@@ -1138,19 +1159,19 @@ namespace CloudStorage_Android {
 		public class Menu {
 			
 			// aapt resource value: 0x7f0b0000
-			public const int dir_context = 2131427328;
+			public const int contextual_directory = 2131427328;
 			
 			// aapt resource value: 0x7f0b0001
-			public const int file_context = 2131427329;
+			public const int contextual_file = 2131427329;
 			
 			// aapt resource value: 0x7f0b0002
-			public const int file_list_fragment = 2131427330;
+			public const int directory_menu = 2131427330;
 			
 			// aapt resource value: 0x7f0b0003
-			public const int main_activity = 2131427331;
+			public const int MenuCloudStorage = 2131427331;
 			
 			// aapt resource value: 0x7f0b0004
-			public const int root_context = 2131427332;
+			public const int contextual_root = 2131427332;
 			
 			static Menu() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1169,40 +1190,52 @@ namespace CloudStorage_Android {
 			public const int act_footer_intent_upload = 2131230894;
 			
 			// aapt resource value: 0x7f08000a
-			public const int act_help_url = 2131230730;
+			public const int lo_faq_url = 2131230730;
 			
 			// aapt resource value: 0x7f0800ad
-			public const int act_localfile_cant_read_folder = 2131230893;
+			public const int lo_cant_read_folder = 2131230893;
 			
 			// aapt resource value: 0x7f08001d
-			public const int act_login_help_url = 2131230749;
+			public const int helpLink = 2131230749;
 			
 			// aapt resource value: 0x7f08001b
-			public const int act_login_processdialog_message = 2131230747;
+			public const int Checking = 2131230747;
 			
 			// aapt resource value: 0x7f08001a
 			public const int act_login_processdialog_title = 2131230746;
 			
 			// aapt resource value: 0x7f08001c
-			public const int act_login_wrong_message = 2131230748;
+			public const int LoginError = 2131230748;
 			
 			// aapt resource value: 0x7f080046
 			public const int act_main_copy_holding = 2131230790;
 			
 			// aapt resource value: 0x7f080043
-			public const int act_main_delete_message = 2131230787;
+			public const int delete_single_file_msg = 2131230787;
 			
 			// aapt resource value: 0x7f080045
 			public const int act_main_delete_negativeButton = 2131230789;
 			
 			// aapt resource value: 0x7f080044
-			public const int act_main_delete_positiveButton = 2131230788;
+			public const int delete_dialog_action = 2131230788;
 			
 			// aapt resource value: 0x7f080042
-			public const int act_main_delete_title = 2131230786;
+			public const int delete_title = 2131230786;
+			
+			// aapt resource value: 0x7f0800ba
+			public const int dialog_button_no = 2131230906;
+			
+			// aapt resource value: 0x7f0800bb
+			public const int dialog_button_yes = 2131230907;
+			
+			// aapt resource value: 0x7f0800bc
+			public const int dialog_download_message = 2131230908;
+			
+			// aapt resource value: 0x7f0800bd
+			public const int dialog_download_title = 2131230909;
 			
 			// aapt resource value: 0x7f080035
-			public const int act_main_dmenu = 2131230773;
+			public const int context_menu_title_directory = 2131230773;
 			
 			// aapt resource value: 0x7f08003a
 			public const int act_main_dmenu_attach = 2131230778;
@@ -1223,19 +1256,19 @@ namespace CloudStorage_Android {
 			public const int act_main_dmenu_rename = 2131230775;
 			
 			// aapt resource value: 0x7f080027
-			public const int act_main_download_message = 2131230759;
+			public const int no_local_file_exists_fmt = 2131230759;
 			
 			// aapt resource value: 0x7f080029
-			public const int act_main_download_negativeButton = 2131230761;
+			public const int no_local_file_exists_cancel = 2131230761;
 			
 			// aapt resource value: 0x7f080028
-			public const int act_main_download_positiveButton = 2131230760;
+			public const int no_local_file_exists_download = 2131230760;
 			
 			// aapt resource value: 0x7f080026
-			public const int act_main_download_title = 2131230758;
+			public const int no_local_file_exists_title = 2131230758;
 			
 			// aapt resource value: 0x7f08003c
-			public const int act_main_fmenu = 2131230780;
+			public const int context_menu_title_file = 2131230780;
 			
 			// aapt resource value: 0x7f080041
 			public const int act_main_fmenu_attach = 2131230785;
@@ -1253,7 +1286,7 @@ namespace CloudStorage_Android {
 			public const int act_main_fmenu_rename = 2131230782;
 			
 			// aapt resource value: 0x7f080052
-			public const int act_main_key_back = 2131230802;
+			public const int ExitApp = 2131230802;
 			
 			// aapt resource value: 0x7f080033
 			public const int act_main_menu_help = 2131230771;
@@ -1277,13 +1310,13 @@ namespace CloudStorage_Android {
 			public const int act_main_menu_upload = 2131230767;
 			
 			// aapt resource value: 0x7f08004a
-			public const int act_main_mkdir_collision = 2131230794;
+			public const int dir_exists_msg = 2131230794;
 			
 			// aapt resource value: 0x7f08004b
-			public const int act_main_mkdir_collision_title = 2131230795;
+			public const int dir_exists_title = 2131230795;
 			
 			// aapt resource value: 0x7f080049
-			public const int act_main_mkdir_title = 2131230793;
+			public const int create_title = 2131230793;
 			
 			// aapt resource value: 0x7f08002b
 			public const int act_main_mkdir_toastforbiden = 2131230763;
@@ -1292,13 +1325,22 @@ namespace CloudStorage_Android {
 			public const int act_main_multiselect_off = 2131230801;
 			
 			// aapt resource value: 0x7f080053
-			public const int act_main_newdir_default = 2131230803;
+			public const int new_folder_default_name = 2131230803;
 			
 			// aapt resource value: 0x7f08004d
 			public const int act_main_rename_positiveButton = 2131230797;
 			
 			// aapt resource value: 0x7f08004c
-			public const int act_main_rename_title = 2131230796;
+			public const int rename_title = 2131230796;
+			
+			// aapt resource value: 0x7f0800be
+			public const int str_ok = 2131230910;
+			
+			// aapt resource value: 0x7f0800bf
+			public const int string_cancel = 2131230911;
+			
+			// aapt resource value: 0x7f0800c0
+			public const int string_clouds = 2131230912;
 			
 			// aapt resource value: 0x7f08004f
 			public const int act_main_search_message = 2131230799;
@@ -1310,16 +1352,16 @@ namespace CloudStorage_Android {
 			public const int act_main_search_title = 2131230798;
 			
 			// aapt resource value: 0x7f080031
-			public const int act_main_upload_collision = 2131230769;
+			public const int file_exists_msg = 2131230769;
 			
 			// aapt resource value: 0x7f080032
-			public const int act_main_upload_collision_title = 2131230770;
+			public const int file_exists_title = 2131230770;
 			
 			// aapt resource value: 0x7f080048
-			public const int act_main_upload_positiveButton = 2131230792;
+			public const int continue_dialog_action = 2131230792;
 			
 			// aapt resource value: 0x7f080047
-			public const int act_main_upload_title = 2131230791;
+			public const int upload_title = 2131230791;
 			
 			// aapt resource value: 0x7f080030
 			public const int act_main_upload_toastforbiden = 2131230768;
@@ -1343,31 +1385,49 @@ namespace CloudStorage_Android {
 			public const int act_share_btn_text = 2131230877;
 			
 			// aapt resource value: 0x7f08009e
-			public const int act_share_cmenu = 2131230878;
+			public const int string_contact = 2131230878;
 			
 			// aapt resource value: 0x7f08009f
-			public const int act_share_cmenu_delete = 2131230879;
+			public const int string_contact_delete = 2131230879;
 			
 			// aapt resource value: 0x7f08009c
 			public const int act_share_comentary = 2131230876;
 			
 			// aapt resource value: 0x7f080094
-			public const int act_share_contact_title = 2131230868;
+			public const int string_contactlist = 2131230868;
 			
 			// aapt resource value: 0x7f0800a0
-			public const int act_share_insert_email = 2131230880;
+			public const int title_add_email = 2131230880;
+			
+			// aapt resource value: 0x7f0800c6
+			public const int title_download_confirm = 2131230918;
+			
+			// aapt resource value: 0x7f0800c7
+			public const int title_fileExists = 2131230919;
 			
 			// aapt resource value: 0x7f080093
 			public const int act_share_menu_add = 2131230867;
 			
 			// aapt resource value: 0x7f08008f
-			public const int act_share_menu_contact = 2131230863;
+			public const int string_phonebook = 2131230863;
 			
 			// aapt resource value: 0x7f08008e
-			public const int act_share_menu_custom = 2131230862;
+			public const int string_email = 2131230862;
+			
+			// aapt resource value: 0x7f0800c1
+			public const int string_hidden_dir = 2131230913;
 			
 			// aapt resource value: 0x7f080090
-			public const int act_share_menu_group = 2131230864;
+			public const int string_member = 2131230864;
+			
+			// aapt resource value: 0x7f0800c2
+			public const int string_no = 2131230914;
+			
+			// aapt resource value: 0x7f0800c3
+			public const int string_ok = 2131230915;
+			
+			// aapt resource value: 0x7f0800c4
+			public const int string_parent_dir = 2131230916;
 			
 			// aapt resource value: 0x7f080091
 			public const int act_share_menu_search = 2131230865;
@@ -1379,7 +1439,7 @@ namespace CloudStorage_Android {
 			public const int act_share_menu_share_with = 2131230861;
 			
 			// aapt resource value: 0x7f080095
-			public const int act_share_menu_title = 2131230869;
+			public const int title_add_contact = 2131230869;
 			
 			// aapt resource value: 0x7f08009b
 			public const int act_share_password = 2131230875;
@@ -1388,22 +1448,25 @@ namespace CloudStorage_Android {
 			public const int act_share_readonly = 2131230874;
 			
 			// aapt resource value: 0x7f08008b
-			public const int act_share_settings = 2131230859;
+			public const int string_settings = 2131230859;
 			
 			// aapt resource value: 0x7f080097
-			public const int act_share_sync_message = 2131230871;
+			public const int title_ShareActivity_doingShare = 2131230871;
 			
 			// aapt resource value: 0x7f080096
-			public const int act_share_sync_title = 2131230870;
+			public const int title_ShareActivity = 2131230870;
 			
 			// aapt resource value: 0x7f080099
-			public const int act_share_sync_toastnok = 2131230873;
+			public const int error_share_faile = 2131230873;
 			
 			// aapt resource value: 0x7f080098
-			public const int act_share_sync_toastok = 2131230872;
+			public const int info_ShareActivity_success = 2131230872;
 			
 			// aapt resource value: 0x7f08008a
-			public const int act_share_userlist = 2131230858;
+			public const int string_users = 2131230858;
+			
+			// aapt resource value: 0x7f0800c5
+			public const int string_yes = 2131230917;
 			
 			// aapt resource value: 0x7f0800af
 			public const int act_title_intent_upload = 2131230895;
@@ -1412,7 +1475,7 @@ namespace CloudStorage_Android {
 			public const int ads_server = 2131230731;
 			
 			// aapt resource value: 0x7f0800b1
-			public const int alert_dialog_ok = 2131230897;
+			public const int Accept = 2131230897;
 			
 			// aapt resource value: 0x7f080000
 			public const int app_name = 2131230720;
@@ -1421,7 +1484,7 @@ namespace CloudStorage_Android {
 			public const int class_eventhandler_copy_holding = 2131230806;
 			
 			// aapt resource value: 0x7f080069
-			public const int class_eventhandler_createdir_message = 2131230825;
+			public const int dialog_notification_creating_directory = 2131230825;
 			
 			// aapt resource value: 0x7f080068
 			public const int class_eventhandler_createdir_title = 2131230824;
@@ -1433,7 +1496,7 @@ namespace CloudStorage_Android {
 			public const int class_eventhandler_delete_positiveButton = 2131230808;
 			
 			// aapt resource value: 0x7f080065
-			public const int class_eventhandler_deleting_message = 2131230821;
+			public const int dialog_notification_deleting = 2131230821;
 			
 			// aapt resource value: 0x7f080064
 			public const int class_eventhandler_deleting_title = 2131230820;
@@ -1442,13 +1505,13 @@ namespace CloudStorage_Android {
 			public const int class_eventhandler_download_message = 2131230814;
 			
 			// aapt resource value: 0x7f08005d
-			public const int class_eventhandler_download_title = 2131230813;
+			public const int dialog_progress_title = 2131230813;
 			
 			// aapt resource value: 0x7f08005f
 			public const int class_eventhandler_downloadfinish_message = 2131230815;
 			
 			// aapt resource value: 0x7f080072
-			public const int class_eventhandler_handler_toastnok = 2131230834;
+			public const int notification_no_handler = 2131230834;
 			
 			// aapt resource value: 0x7f080071
 			public const int class_eventhandler_html_toastnok = 2131230833;
@@ -1457,37 +1520,37 @@ namespace CloudStorage_Android {
 			public const int class_eventhandler_label_capacity = 2131230804;
 			
 			// aapt resource value: 0x7f080074
-			public const int class_eventhandler_mkdir_toastnok = 2131230836;
+			public const int dialog_result_directory_created_err = 2131230836;
 			
 			// aapt resource value: 0x7f080073
-			public const int class_eventhandler_mkdir_toastok = 2131230835;
+			public const int dialog_result_directory_created_ok = 2131230835;
 			
 			// aapt resource value: 0x7f08005c
-			public const int class_eventhandler_move_message = 2131230812;
+			public const int dialog_notification_moving_file = 2131230812;
 			
 			// aapt resource value: 0x7f08005b
 			public const int class_eventhandler_move_title = 2131230811;
 			
 			// aapt resource value: 0x7f08006e
-			public const int class_eventhandler_move_toastnok = 2131230830;
+			public const int dialog_result_move_err = 2131230830;
 			
 			// aapt resource value: 0x7f08006f
-			public const int class_eventhandler_move_toastok = 2131230831;
+			public const int dialog_result_moved_ok = 2131230831;
 			
 			// aapt resource value: 0x7f080070
 			public const int class_eventhandler_pdf_toastnok = 2131230832;
 			
 			// aapt resource value: 0x7f08006b
-			public const int class_eventhandler_rename_message = 2131230827;
+			public const int dialog_notification_renaming = 2131230827;
 			
 			// aapt resource value: 0x7f08006a
 			public const int class_eventhandler_rename_title = 2131230826;
 			
 			// aapt resource value: 0x7f080076
-			public const int class_eventhandler_rename_toastnok = 2131230838;
+			public const int dialog_result_rename_err = 2131230838;
 			
 			// aapt resource value: 0x7f080075
-			public const int class_eventhandler_rename_toastok = 2131230837;
+			public const int dialog_result_rename_ok = 2131230837;
 			
 			// aapt resource value: 0x7f08005a
 			public const int class_eventhandler_search_message = 2131230810;
@@ -1508,28 +1571,34 @@ namespace CloudStorage_Android {
 			public const int class_eventhandler_sync_title = 2131230822;
 			
 			// aapt resource value: 0x7f080061
-			public const int class_eventhandler_upload_message = 2131230817;
+			public const int notification_upload_start = 2131230817;
 			
 			// aapt resource value: 0x7f080055
-			public const int class_eventhandler_upload_options = 2131230805;
+			public const int uploadFile = 2131230805;
 			
 			// aapt resource value: 0x7f080060
 			public const int class_eventhandler_upload_title = 2131230816;
 			
+			// aapt resource value: 0x7f0800b8
+			public const int content_download_confirm = 2131230904;
+			
+			// aapt resource value: 0x7f0800b9
+			public const int content_fileExists = 2131230905;
+			
 			// aapt resource value: 0x7f080063
-			public const int class_eventhandler_uploadfailed_message = 2131230819;
+			public const int notification_upload_error = 2131230819;
 			
 			// aapt resource value: 0x7f080062
-			public const int class_eventhandler_uploadfinish_message = 2131230818;
+			public const int notification_upload_finished = 2131230818;
 			
 			// aapt resource value: 0x7f080008
-			public const int class_filemanager_server = 2131230728;
+			public const int appWSPublicPath = 2131230728;
 
 			// aapt resource value: 0x7f080009
-			public const int class_filemanager_wsserver = 2131230729;
+			public const int appWSPrivatePath = 2131230729;
 			
 			// aapt resource value: 0x7f0800b6
-			public const int eula = 2131230902;
+			public const int helpfilename = 2131230902;
 			
 			// aapt resource value: 0x7f08000c
 			public const int faq_server = 2131230732;
@@ -1544,13 +1613,13 @@ namespace CloudStorage_Android {
 			public const int lo_faq_title = 2131230888;
 			
 			// aapt resource value: 0x7f080020
-			public const int lo_input_cancel = 2131230752;
+			public const int cancel_dialog_action = 2131230752;
 			
 			// aapt resource value: 0x7f08001f
 			public const int lo_input_create = 2131230751;
 			
 			// aapt resource value: 0x7f08001e
-			public const int lo_input_ok = 2131230750;
+			public const int ok_dialog_action = 2131230750;
 			
 			// aapt resource value: 0x7f0800a5
 			public const int lo_localfile_cancel = 2131230885;
@@ -1598,16 +1667,16 @@ namespace CloudStorage_Android {
 			public const int lo_login_recover_email = 2131230743;
 			
 			// aapt resource value: 0x7f080018
-			public const int lo_login_recover_email_sent = 2131230744;
+			public const int LoginResetedPwd = 2131230744;
 			
 			// aapt resource value: 0x7f080019
-			public const int lo_login_recover_error = 2131230745;
+			public const int LoginResetedPwdError = 2131230745;
 			
 			// aapt resource value: 0x7f080016
-			public const int lo_login_recover_password_label = 2131230742;
+			public const int LoginPwdRemind = 2131230742;
 			
 			// aapt resource value: 0x7f080015
-			public const int lo_login_working = 2131230741;
+			public const int LoginResetPwdCheck = 2131230741;
 			
 			// aapt resource value: 0x7f080025
 			public const int lo_main_NoContent = 2131230757;
@@ -1637,7 +1706,7 @@ namespace CloudStorage_Android {
 			public const int lo_settings_PrivateQuota = 2131230852;
 			
 			// aapt resource value: 0x7f080086
-			public const int lo_settings_Quota_text = 2131230854;
+			public const int preferences_quota_pattern = 2131230854;
 			
 			// aapt resource value: 0x7f080083
 			public const int lo_settings_Quota_title = 2131230851;
@@ -1688,7 +1757,7 @@ namespace CloudStorage_Android {
 			public const int pref_version_title = 2131230896;
 			
 			// aapt resource value: 0x7f080001
-			public const int private_folder_name = 2131230721;
+			public const int privateFolderName = 2131230721;
 			
 			// aapt resource value: 0x7f0800b4
 			public const int readonly_no = 2131230900;
@@ -1697,22 +1766,22 @@ namespace CloudStorage_Android {
 			public const int readonly_yes = 2131230901;
 			
 			// aapt resource value: 0x7f080002
-			public const int shared_folder_name = 2131230722;
+			public const int publicFolderName = 2131230722;
 			
 			// aapt resource value: 0x7f080003
-			public const int sharedwithme_folder_name = 2131230723;
+			public const int publicWithMeFolderName = 2131230723;
 			
 			// aapt resource value: 0x7f080004
-			public const int trans_private_folder_name = 2131230724;
+			public const int privateFolderDescription = 2131230724;
 			
 			// aapt resource value: 0x7f080005
-			public const int trans_shared_folder_name = 2131230725;
+			public const int publicFolderDescription = 2131230725;
 			
 			// aapt resource value: 0x7f080006
-			public const int trans_sharedwithme_folder_name = 2131230726;
+			public const int publicWithmeFolderDescription = 2131230726;
 			
 			// aapt resource value: 0x7f080007
-			public const int up_folder_name = 2131230727;
+			public const int directory_back = 2131230727;
 			
 			static String() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1822,7 +1891,7 @@ namespace CloudStorage_Android {
 		public class Xml {
 			
 			// aapt resource value: 0x7f050000
-			public const int preferences = 2131034112;
+			public const int Preferences = 2131034112;
 
 			// aapt resource value: 0x7f050001
 			public const int searchable = 2131034113;
