@@ -603,7 +603,7 @@ namespace CloudStorage_Android
 				filesInFolder.Add(new pelsaZo.DirInfo() {
 					Name = Resources.GetText(Resource.String.directory_back),
 					Count = 0,
-					NativePath = path.Substring(0, path.Length > 1 ? path.LastIndexOf('/') : 1),
+					NativePath = path.Substring(0, path.LastIndexOf('/') > 0 ? path.LastIndexOf('/') : 1),
 					NativeParent = ".."
 				});
 

@@ -271,7 +271,7 @@ namespace CloudStorage_Android
                 parentDir.Name = Resources.GetText(Resource.String.string_parent_dir);
                 parentDir.Count = 0;
                 // The parent is the path up to its last "/", e.g. "/a/b" gives "/a".
-                parentDir.NativePath = path.Substring(0, path.Length > 1 ? path.LastIndexOf('/') : 1);
+                parentDir.NativePath = path.Substring(0, path.LastIndexOf('/') > 0 ? path.LastIndexOf('/') : 1);
                 parentDir.NativeParent = "..";
                 files.Insert(0, parentDir);
             }

@@ -18,6 +18,7 @@ namespace StandIn
         void Command(string command, string arg)
         {
             var words = arg.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (Top == null && command != "send" && command != "notification") { Write("! the app is not running"); return; }
             switch (command)
             {
                 case "screen": case "wait": break;
