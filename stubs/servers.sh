@@ -33,7 +33,7 @@ start() {
     [ -n "$mail" ] && echo "$mail:$(openssl passwd -apr1 "$pass")" >> "$run/htpasswd"
   done
   webdav=$(port_of appWSPublicPath); services=$(port_of appWSPrivatePath)
-  rclone serve webdav "$run/storage" --addr "127.0.0.1:$webdav" --htpasswd "$run/htpasswd" \
+  rclone serve webdav "$run/storage" --addr "127.0.0.1:$webdav" --htpasswd "$run/htpasswd" --dir-cache-time 0s \
     >"$run/webdav.log" 2>&1 & echo $! > "$run/webdav.pid"
   dotnet "$top/stubs/Services/bin/Debug/net10.0/Services.dll" --port "$services" \
     --users "$top/stubs/data/users.txt" --storage "$run/storage" --strings "$strings" \

@@ -49,7 +49,7 @@ namespace CloudStorage_Android
         private List<string> groupMembers;
         /// <summary>
         /// selectedItems holds every recipient as displayed. The three lists below hold the same
-        /// entries split by kind, with phones in their parsed form.
+        /// entries split by kind, with phones without spaces.
         /// </summary>
         private List<string> selectedItems;
         private List<string> selectedUsers;
@@ -484,9 +484,9 @@ namespace CloudStorage_Android
                     }
                     break;
                 case ContactType.Phone:
-                    // The parsed number is stored, e.g. "12 34" gives "1234", while selectedItems
-                    // keeps the text as entered.
-                    selectedPhones.Add(number.ToString());
+                    // The number is stored without spaces, e.g. "12 34" gives "1234", while selectedItems
+                    // keeps the text as entered; removal looks it up the same way.
+                    selectedPhones.Add(item.Replace(" ", ""));
                     break;
             }
             selectedItems.Add(item);
@@ -513,7 +513,7 @@ namespace CloudStorage_Android
                         selectedEmails.Remove(user);
                         break;
                     case ContactType.Phone:
-                        selectedPhones.Remove(user);
+                        selectedPhones.Remove(user.Replace(" ", ""));
                         break;
                 }
                 ArrayAdapter<string> adapter = (ArrayAdapter<string>)ListAdapter;
@@ -528,7 +528,7 @@ namespace CloudStorage_Android
         /// </summary>
         private ContactType GetContactType(string user)
         {
-            if (selectedPhones.Contains(user))
+            if (selectedPhones.Contains(user.Replace(" ", "")))
             {
                 return ContactType.Phone;
             }

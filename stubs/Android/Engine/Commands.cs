@@ -19,6 +19,10 @@ namespace StandIn
         {
             var words = arg.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
             if (Top == null && command != "send" && command != "notification") { Write("! the app is not running"); return; }
+            // A dialog is modal: the list, the menus and the action bar beneath it take no input.
+            if (TopDialog != null && (command is "long" or "menu" or "up" || command == "item" && (TopDialog as AlertDialog)?.Items == null)) { Write("! a dialog is open"); return; }
+            // An open context menu closes at any input but a choice from it.
+            if (command != "menu" && command != "screen" && command != "wait") contextMenu = null;
             switch (command)
             {
                 case "screen": case "wait": break;
@@ -180,6 +184,7 @@ namespace StandIn
         {
             var intent = new Intent(Intent.ActionSend).SetType(mime);
             intent.PutExtra(Intent.ExtraStream, Android.Net.Uri.FromFile(new Java.IO.File(path)));
+            if (Resolve(intent) == null) { Write("! no activity of the app takes " + intent); return; }
             StartActivity(null, intent, -1, null);
         }
 
@@ -190,7 +195,8 @@ namespace StandIn
             if (n == null) { Write("! no notification " + id); return; }
             if (n.Flags.HasFlag(NotificationFlags.AutoCancel)) CancelNotification(id);
             var pending = n.ContentIntent;
-            if (pending?.ForActivity == true) StartActivity(pending.Context, pending.Intent, -1, null);
+            try { if (pending?.ForActivity == true) StartActivity(pending.Context, pending.Intent, -1, null); }
+            catch (ActivityNotFoundException e) { Event("notification intent not sent: " + e.Message); }   // the system logs it; the app goes on
         }
 
         // ---- the screen ----
@@ -209,7 +215,8 @@ namespace StandIn
             if (contextMenu != null)
             {
                 Write("  context menu: " + contextMenu.Header);
-                foreach (var item in contextMenu.Items) Write("    " + ItemText(item));
+                foreach (var item in contextMenu.Items)   // an item with no id name shows its position, which `menu N` takes
+                    Write("    " + (Table.Name("id", item.ItemId) == null ? contextMenu.Items.IndexOf(item) + "" : "") + ItemText(item));
             }
             foreach (var d in dialogs) PrintDialog(d);
         }

@@ -181,7 +181,8 @@ namespace StandIn
                 if (requestCode >= 0) waiting = (requester, requestCode);
                 return;
             }
-            if (!typeof(Activity).IsAssignableFrom(type)) throw new ActivityNotFoundException("Unable to find explicit activity class " + type.FullName);
+            if (!typeof(Activity).IsAssignableFrom(type) || type.GetCustomAttribute<ActivityAttribute>() == null)   // no [Activity]: not in the manifest
+                throw new ActivityNotFoundException("Unable to find explicit activity class " + type.FullName + "; have you declared this activity in your AndroidManifest.xml?");
             Post(() => Launch(type, intent, requestCode, requester));
         }
 
