@@ -68,7 +68,7 @@ namespace CloudStorage.Tests
             var rootMenu = s.Do("long fragmentSearchListView 0");
             Assert.Contains("move_file", rootMenu);
             Assert.DoesNotContain("rename", rootMenu);
-            Assert.Contains("host_share", s.Do("back", "long fragmentContainer 1"));
+            Assert.Contains("host_share", s.Do("long fragmentContainer 1"));
         }
     }
 }
