@@ -10,7 +10,7 @@ using StandIn;
 
 namespace Android.App
 {
-    public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
+    public enum Result { Canceled = 0, Ok = -1 }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ActivityAttribute : Attribute
@@ -62,7 +62,6 @@ namespace Android.App
         public MenuInflater MenuInflater => new MenuInflater(this);
         public ComponentName ComponentName => new ComponentName(GetType());
         public View CurrentFocus => Decor?.Focused;
-        public bool IsFinishing => Finished;
 
         protected internal virtual void OnCreate(Bundle savedInstanceState) { }
         protected internal virtual void OnRestart() { }

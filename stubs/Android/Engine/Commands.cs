@@ -35,7 +35,10 @@ namespace StandIn
                 case "up": Up(); break;
                 case "press": Press(arg); break;
                 case "back": Back(); break;
-                case "tab": Top.Decor.Descendants().OfType<TabHost>().First().CurrentTab = int.Parse(arg); break;
+                case "tab":
+                    var tabs = Top.Decor?.Descendants().OfType<TabHost>().FirstOrDefault();
+                    if (tabs == null) Write("! no tabs"); else tabs.CurrentTab = int.Parse(arg);
+                    break;
                 case "result": Answer(words[0] == "ok", words.Length > 1 ? words[1] : null); break;
                 case "search": Search(arg); break;
                 case "send": Send(words[0], words[1]); break;

@@ -45,7 +45,6 @@ namespace Android.OS
         protected virtual void OnPreExecute() { }
         protected abstract Java.Lang.Object DoInBackground(params Java.Lang.Object[] @params);
         protected virtual void OnPostExecute(Java.Lang.Object result) { }
-        public bool IsCancelled => cancelled;
         public bool Cancel(bool mayInterruptIfRunning) { cancelled = true; return true; }
 
         public AsyncTask Execute(params Java.Lang.Object[] @params)

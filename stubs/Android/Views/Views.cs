@@ -14,15 +14,13 @@ namespace Android.Views
     public enum WindowFeatures { NoTitle = 1 }
     [Flags] public enum SoftInput { StateHidden = 2, AdjustResize = 16 }
     public enum FocusSearchDirection { Down = 130 }
-    public enum Keycode { Back = 4, Menu = 82 }
+    public enum Keycode { Back = 4 }
     public enum KeyEventActions { Down, Up }
     public enum MotionEventActions { Down, Up }
 
     public class KeyEvent : Java.Lang.Object
     {
-        public KeyEvent(KeyEventActions action, Keycode code) { Action = action; KeyCode = code; }
-        public KeyEventActions Action { get; }
-        public Keycode KeyCode { get; }
+        public KeyEvent(KeyEventActions action, Keycode code) { }
     }
 
     public class MotionEvent : Java.Lang.Object
@@ -141,8 +139,6 @@ namespace Android.Views
         public ViewGroup(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
         public ViewGroup(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public int ChildCount => Children.Count;
-        public View GetChildAt(int index) => Children[index];
         public void AddView(View child) { child.Parent?.Children.Remove(child); child.Parent = this; Children.Add(child); }
         public void RemoveAllViews() { foreach (var c in Children) c.Parent = null; Children.Clear(); }
 
@@ -160,7 +156,6 @@ namespace Android.Views
     public interface IMenuItem
     {
         int ItemId { get; }
-        int GroupId { get; }
         string Title { get; }
         bool IsEnabled { get; }
         View ActionView { get; }
@@ -172,8 +167,6 @@ namespace Android.Views
     {
         IMenuItem FindItem(int id);
         IMenuItem Add(int groupId, int itemId, int order, int titleRes);
-        int Size();
-        IMenuItem GetItem(int index);
     }
 
     public interface IContextMenu : IMenu
@@ -191,10 +184,8 @@ namespace Android.Views
 
         public IMenuItem FindItem(int id) => Items.FirstOrDefault(i => i.ItemId == id);
         public IMenuItem Add(int groupId, int itemId, int order, int titleRes) =>
-            AddItem(new MenuItem { GroupId = groupId, ItemId = itemId, Title = Device.Current.Res.GetString(titleRes) });
+            AddItem(new MenuItem { ItemId = itemId, Title = Device.Current.Res.GetString(titleRes) });
         internal MenuItem AddItem(MenuItem item) { item.MenuInfo = Info; Items.Add(item); return item; }
-        public int Size() => Items.Count;
-        public IMenuItem GetItem(int index) => Items[index];
         public IContextMenu SetHeaderTitle(int titleRes) => SetHeaderTitle(Device.Current.Res.GetString(titleRes));
         public IContextMenu SetHeaderTitle(string title) { Header = title; return this; }
     }
@@ -202,7 +193,6 @@ namespace Android.Views
     public class MenuItem : IMenuItem
     {
         public int ItemId { get; internal set; }
-        public int GroupId { get; internal set; }
         public string Title { get; internal set; }
         public bool IsEnabled { get; private set; } = true;
         public View ActionView { get; internal set; }
