@@ -115,8 +115,11 @@ namespace CloudStorage.Tests
         {
             var s = InNewFolder();
             Assert.Contains("notification 4 posted: Upload finished", Upload(s, LocalFile("n.txt", "n")));
-            Assert.Contains("notification 4 cancelled", s.Do("notification 4"));
-            Assert.Contains("pathText TextView: \"/Private/" + name + "\"", s.Output);
+            var tapped = s.Do("notification 4");
+            Assert.Contains("notification 4 cancelled", tapped);
+            Assert.Contains("activity started: CancelNotification", tapped);
+            Assert.DoesNotContain("notification intent not sent", tapped);
+            Assert.Contains("pathText TextView: \"/Private/" + name + "\"", s.Do("back"));   // CancelNotification never finishes itself
         }
 
         [Fact]

@@ -384,6 +384,7 @@ namespace CloudStorage_Android
         /// Started from a finished upload notification, it removes the notification whose id is
         /// passed in the "NotificationID" extra (default 1).
         /// </summary>
+        [Activity]
         private class CancelNotification : Activity
         {
 

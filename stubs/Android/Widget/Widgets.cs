@@ -117,7 +117,7 @@ namespace Android.Widget
         public Text.InputTypes InputType { get; set; }
         public int CompoundDrawablePadding { get; set; }
 
-        public string Text
+        public virtual string Text
         {
             get => text;
             set { if (text == (value ?? "")) return; text = value ?? ""; TextChanged?.Invoke(this, new Text.TextChangedEventArgs()); }
@@ -141,6 +141,7 @@ namespace Android.Widget
         public int SelectionStart { get; private set; }
         public int SelectionEnd { get; private set; }
         public void SetSelection(int start, int stop) { SelectionStart = start; SelectionEnd = stop; }
+        public override string Text { get => base.Text; set { SetSelection(0, 0); base.Text = value; } }   // new text holds no selection
         public void SelectAll() => SetSelection(0, Text.Length);
         internal override void OnClicked() { RequestFocus(); Device.Current.ShowKeyboard(); }
         internal override string Describe() =>
