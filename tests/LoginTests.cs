@@ -51,6 +51,7 @@ namespace CloudStorage.Tests
         public void WithRememberUncheckedTheNextStartAsksAgain()
         {
             new DeviceSession().Do("press positive", "type txtLoginUser " + TestEnv.User, "type txtLoginPwd " + TestEnv.Password, "tap cbLoginAutoLog", Login);
+            Assert.DoesNotContain(TestEnv.Password, File.ReadAllText("/data/data/com.example.cloudstorage/shared_prefs/com.example.cloudstorage_preferences.xml"));
             var next = new DeviceSession(fresh: false).Output;
             Assert.DoesNotContain("activity started: Main", next);
             Assert.Contains("txtLoginUser EditText: \"\"", next);

@@ -37,6 +37,10 @@ namespace CloudStorage.Tests
                 Assert.DoesNotContain(".sync", priv);
                 Assert.True(priv.IndexOf("\"docs\"") < priv.IndexOf("\"notes.txt\""));
                 Assert.DoesNotContain("(disabled)", priv);
+                var up = s.Do("item 0");
+                Assert.Contains("cs_txtPath TextView: \"" + TestEnv.AppString("string_clouds") + "\"", up);
+                Assert.Contains("[0] [ico_dircontent] \"Private\"", up);
+                s.Do("item 0");
 
                 var sent = s.Do("tap cs_btnUploadF");
                 Assert.Contains("activity finished: SendToCSDialog", sent);

@@ -21,8 +21,20 @@ namespace CloudStorage.Tests
             Assert.Contains("activity started: Main", opened);
             Assert.Contains("pathText TextView: \"/Private/docs\"", opened);
 
-            Assert.Contains("message: " + string.Format(TestEnv.AppString("content_download_confirm"), "report.pdf"), s.Do("menu metSearch", "search rep", "item 0"));
-            Assert.DoesNotContain("[0]", s.Do("press negative", "menu metSearch", "search zzz"));
+            var asked = s.Do("menu metSearch", "search rep", "item 0");
+            Assert.Contains("message: " + string.Format(TestEnv.AppString("content_download_confirm"), "report.pdf"), asked);
+            Assert.DoesNotContain("activity finished: SearchFileActivity", asked);
+            Assert.Contains("activity finished: SearchFileActivity", s.Do("press negative"));
+            Assert.DoesNotContain("[0]", s.Do("menu metSearch", "search zzz"));
+        }
+
+        [Fact]
+        public void TheRootIsAFolderAndAFolderNotYetFetchedHoldsAndFindsNothing()
+        {
+            var files = CloudStorage_Android.FileManager.Initialice(TestEnv.User, TestEnv.Password, TestEnv.WebDavUrl, TestEnv.ServicesUrl);
+            Assert.True(files.ContainsFile("/", "private"));
+            Assert.False(files.ContainsFile("/Private/docs", "report.pdf"));
+            Assert.Empty(files.SearchInDirectory("/Private/docs", "rep"));
         }
 
         [Fact]

@@ -37,7 +37,7 @@ namespace CloudStorage.Tests
             var list = s.Do("item 0", "long 2", "menu 0");
             Assert.DoesNotContain("nobody", list);
             Assert.DoesNotContain("555 0101", list);
-            Assert.Contains("[2] \"555 0202\"", list);
+            Assert.Contains("[2] \"+1 555-0202\"", list);
 
             string comment = "c-" + Guid.NewGuid().ToString("N").Substring(0, 8);
             var done = s.Do("tab 1", "type et_password pw", "tap swt_updateOrReadOnly", "type et_comentary " + comment, "tap btn_shareFile");
@@ -50,7 +50,7 @@ namespace CloudStorage.Tests
             Assert.True(share.GetProperty("readOnly").GetBoolean());
             Assert.Equal(new[] { "ben@example.com" }, share.GetProperty("listUser").EnumerateArray().Select(e => e.GetString()));
             Assert.Equal(new[] { "x@example.com" }, share.GetProperty("listEmail").EnumerateArray().Select(e => e.GetString()));
-            Assert.Equal(new[] { "5550202" }, share.GetProperty("listPhone").EnumerateArray().Select(e => e.GetString()));
+            Assert.Equal(new[] { "+1555-0202" }, share.GetProperty("listPhone").EnumerateArray().Select(e => e.GetString()));
         }
 
         [Fact]

@@ -109,5 +109,11 @@ namespace CloudStorage.Tests
         {
             Assert.ThrowsAny<Exception>(() => Connect().GetAllItemsInFolder("/Private/none", out _, out _));
         }
+
+        [Fact]
+        public void ASharedFileIsNotCachedUntilFetched()
+        {
+            Assert.False(new SharedFileInfo().IsCached);
+        }
     }
 }

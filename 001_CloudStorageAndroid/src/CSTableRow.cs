@@ -293,9 +293,9 @@ namespace CloudStorage_Android
             // carries.
             if (_hideFiles && !fileInfo.isDir())
             {
-                // Below SDK 9 the views are faded through Alpha. From SDK 9 on, only the text
-                // colour changes and the icon is left as it is.
-                if ((int)Android.OS.Build.VERSION.SdkInt < 9)
+                // From SDK 11, where views have Alpha, the views are faded through it. Below it,
+                // only the text colour changes and the icon is left as it is.
+                if ((int)Android.OS.Build.VERSION.SdkInt >= 11)
                 {
                     holder.fileImage.Alpha = 0.4f;
                     holder.fileName.Alpha = 0.4f;
@@ -309,7 +309,7 @@ namespace CloudStorage_Android
             }
             else
             {
-                if ((int)Android.OS.Build.VERSION.SdkInt < 9)
+                if ((int)Android.OS.Build.VERSION.SdkInt >= 11)
                 {
                     holder.fileImage.Alpha = 1;
                     holder.fileName.Alpha = 1;

@@ -101,9 +101,8 @@ namespace CloudStorage_Android
                 case ".txt":
                     return "text/plain";
                 default:
-                    // MimeTypeMap expects the extension without its dot, but here it is given with
-                    // the dot.
-                    string mt = MimeTypeMap.Singleton.GetMimeTypeFromExtension(extension);
+                    // MimeTypeMap expects the extension without its dot.
+                    string mt = MimeTypeMap.Singleton.GetMimeTypeFromExtension(extension.TrimStart('.'));
                     if (mt == null)
                         return Java.Net.URLConnection.GuessContentTypeFromName(uri.Path);
                     return mt;

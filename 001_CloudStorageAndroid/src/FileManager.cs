@@ -154,7 +154,7 @@ namespace CloudStorage_Android
 						} else if (path != mPathStack.Peek ().NativePath) {
 								if (isFullPath) {
 										FileSystemItem targetFile = GetTargetFromCache (path);
-										if (targetFile.isDir ()) {
+										if (targetFile != null && targetFile.isDir ()) {
 												mPathStack.Push ((DirInfo)targetFile);
 										}
 								}
@@ -275,7 +275,7 @@ namespace CloudStorage_Android
 														if (sizeX < sizeY) {
 																return -1;
 														}
-														if (x == y) {
+														if (sizeX == sizeY) {
 																return 0;
 														}
 														return 1;
@@ -286,7 +286,7 @@ namespace CloudStorage_Android
 														if (countX < countY) {
 																return -1;
 														}
-														if (x == y) {
+														if (countX == countY) {
 																return 0;
 														}
 														return 1;
@@ -406,7 +406,8 @@ namespace CloudStorage_Android
 
 				public bool isDirectory (string filePath)
 				{
-						return GetTargetFromCache (filePath).isDir ();
+						FileSystemItem targetFile = GetTargetFromCache (filePath);
+						return isRootPath (filePath) || (targetFile != null && targetFile.isDir ());
 				}
 
 				public bool isPrivatePath (FileSystemItem item)
@@ -452,7 +453,7 @@ namespace CloudStorage_Android
 				public List<FileSystemItem> SearchInDirectory (String dir, string fileName)
 				{
 						List<FileSystemItem> results = new List<FileSystemItem> ();
-						if (Cache[dir] != null) {
+						if (Cache.ContainsKey (dir)) {
 								foreach (FileSystemItem item in Cache[dir]) {
 										if (item.isDir ()) {
 												DirInfo finfo = (DirInfo)item;

@@ -152,7 +152,7 @@ namespace CloudStorage_Android
 				parentPath = f.Parent;
 			}
 
-			foreach (Java.IO.File file in files)
+			foreach (Java.IO.File file in files ?? new Java.IO.File[0])
 			{
 				if (file.IsDirectory){
 					addItem(file.Name, Resource.Drawable.icon_folder_up);

@@ -225,10 +225,10 @@ namespace CloudStorage_Android {
 
                         if (result) {
 
-                            // Save user and passw
+                            // Save user, and passw only when it is to be remembered
                             ISharedPreferencesEditor editor = this.loginActivity.mSettings.Edit();
                             editor.PutString (Main.PREFS_USER, this.user);
-                            editor.PutString (Main.PREFS_PWD, this.password);
+                            editor.PutString (Main.PREFS_PWD, this.loginActivity.mSavePwd ? this.password : "");
                             editor.PutBoolean (Main.PREFS_SAVE_USER, this.loginActivity.mSaveUser);
                             editor.PutBoolean (Main.PREFS_SAVE_PWD, this.loginActivity.mSavePwd);
                             editor.PutBoolean (Main.PREFS_AUTO_LOGIN, this.loginActivity.mAutoLogin);

@@ -71,7 +71,7 @@ namespace CloudStorage_Android
             else
             {
                 var intent = new Intent();
-                intent.SetClass(this.Activity, typeof(FileListFragment));
+                intent.SetClass(this.Activity, typeof(Main));
                 intent.PutExtra("location", dirPath);
                 this.StartActivity(intent);
             }

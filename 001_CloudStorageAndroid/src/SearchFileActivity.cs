@@ -115,20 +115,21 @@ namespace CloudStorage_Android
                     dialog.SetIcon(Android.Resource.Drawable.IcDialogInfo);
                     dialog.SetMessage(string.Format(Resources.GetText(Resource.String.content_download_confirm), Path.GetFileName(filePath)));
                     dialog.SetCancelable(false);
-                    dialog.SetNegativeButton(Resource.String.string_no, (sender, args) => { });
-                    // The download starts only on Yes; No just closes the dialog.
+                    dialog.SetNegativeButton(Resource.String.string_no, (sender, args) => { Finish(); });
+                    // The download starts only on Yes; either answer then closes the search screen.
                     dialog.SetPositiveButton(Resource.String.string_yes, 
-                        (sender, args) => { new BackgroundWork(2).Execute(selectedFile.ToString()); }
+                        (sender, args) => { new BackgroundWork(2).Execute(selectedFile.ToString()); Finish(); }
                     );
                     dialog.Create().Show();
+                    return;
                 }
                 else
                 {
                     ClipboardManager.OpenFile(filePath);
                 }
             }
-            // Every click closes the search screen, whether it navigated, asked to download or
-            // opened the file.
+            // Every click closes the search screen once it navigated or opened the file; the
+            // download question closes it when answered.
             Finish();
         }
     }

@@ -47,7 +47,7 @@ namespace CloudStorage_Android
                 {
                     try
                     {
-                        this.StartActivity(typeof(LoginActivity));
+                        this.StartActivity(typeof(Main));
                     }
                     catch (System.Exception ex) { }
                 }

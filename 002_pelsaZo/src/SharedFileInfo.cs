@@ -94,16 +94,16 @@ namespace pelsaZo
         }
 
         /// <summary>
-        /// True for NonCached, PendingToUpload and Uploading, matching the status set in the
+        /// False for NonCached, PendingToUpload and Uploading, so false for the status set in the
         /// constructor.
         /// </summary>
         public bool IsCached
         {
             get
             {
-                return Status == SharedFileStatus.NonCached
+                return !(Status == SharedFileStatus.NonCached
                     || Status == SharedFileStatus.PendingToUpload
-                    || Status == SharedFileStatus.Uploading;
+                    || Status == SharedFileStatus.Uploading);
             }
         }
 
