@@ -264,11 +264,11 @@ namespace CloudStorage_Android
         /// <param name="ev"></param>
         private void FileDownloadDelegate(FileTransferEventArgs ev)
         {
-            // Progress callbacks re-show the dialog if it was hidden. Errors from setting the
-            // progress are ignored so they cannot abort the transfer.
+            // Progress callbacks re-show the dialog, on the UI thread, if it was hidden. Errors
+            // from setting the progress are ignored so they cannot abort the transfer.
             if (!_prDialog.IsShowing)
             {
-                _prDialog.Show();
+                ((Activity)_context).RunOnUiThread(() => _prDialog.Show());
             }
             try
             {

@@ -58,6 +58,7 @@ namespace CloudStorage_Android
             }
             _fileList.Clear();
             _fileList.AddRange(fileList);
+            _positions.Clear();
             NotifyDataSetChanged();
         }
 
@@ -69,7 +70,7 @@ namespace CloudStorage_Android
         /// <summary>
         /// Toggles selection. The item's membership in ClipboardManager.SelectedFiles decides
         /// whether it is added or removed, and the row index in _positions follows that choice.
-        /// _positions holds indexes, so it no longer matches the rows after Refill reorders them.
+        /// _positions holds indexes, so Refill clears it.
         /// </summary>
         public void AddMultiPosition(int index, FileSystemItem item)
         {
@@ -265,14 +266,13 @@ namespace CloudStorage_Android
             {
                 var iInfoInner = (fileInfo.isShared() ? ((SharedFileInfo)fileInfo).Size : ((FileInfo)fileInfo).Size); 
 
-                // The comparisons are strict, so a size exactly equal to 1 Kb, 1 Mb or 1 Gb falls
-                // through to the bytes branch. For example, 1024 is shown as "1024.00 bytes",
-                // while 1536 is shown as "1.50 Kb".
-                if (iInfoInner > Gb)
+                // A size of exactly 1 Kb, 1 Mb or 1 Gb takes that unit. For example, 1024 is shown
+                // as "1.00 Kb", 1536 as "1.50 Kb" and 1023 as "1023.00 bytes".
+                if (iInfoInner >= Gb)
                     _displaySize = string.Format("{0:0.00} Gb ", iInfoInner / (double)Gb);
-                else if (iInfoInner < Gb && iInfoInner > Mb)
+                else if (iInfoInner < Gb && iInfoInner >= Mb)
                     _displaySize = string.Format("{0:0.00} Mb ", iInfoInner / (double)Mb);
-                else if (iInfoInner < Mb && iInfoInner > Kb)
+                else if (iInfoInner < Mb && iInfoInner >= Kb)
                     _displaySize = string.Format("{0:0.00} Kb ", iInfoInner / (double)Kb);
                 else
                     _displaySize = string.Format("{0:0.00} bytes ", iInfoInner);

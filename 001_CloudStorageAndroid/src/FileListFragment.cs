@@ -471,6 +471,8 @@ namespace CloudStorage_Android
 				} else {
 					fileName = data.Data.Path;
 				}
+				if(cursor != null)
+					cursor.Close();
 
 				var input = new EditText(Activity) {
 					InputType = InputTypes.TextFlagNoSuggestions

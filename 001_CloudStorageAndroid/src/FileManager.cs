@@ -504,8 +504,11 @@ namespace CloudStorage_Android
 
 				public void UploadFile (string filepath, Stream s, OperationProgressCallback fileUploadDelegate)
 				{	
-						cfm.UploadFileSync (s, filepath, fileUploadDelegate);
-						s.Close ();
+						try {
+								cfm.UploadFileSync (s, filepath, fileUploadDelegate);
+						} finally {
+								s.Close ();
+						}
 				}
 
 				public List<UserData> GetUsers ()

@@ -178,8 +178,8 @@ namespace CloudStorage_Android {
 
         public void LoadDir(String path) {
             SupportFragmentManager.BeginTransaction ()
-                .Replace (Resource.Id.fragmentContainer, new FileListFragment(path), "fragmentList")
                 .SetCustomAnimations (Android.Resource.Animation.SlideInLeft, Android.Resource.Animation.SlideOutRight)
+                .Replace (Resource.Id.fragmentContainer, new FileListFragment(path), "fragmentList")
                 .Commit ();
 
             this.isExiting = false;

@@ -76,6 +76,12 @@ namespace CloudStorage_Android
             PreferenceManager.GetDefaultSharedPreferences(this.BaseContext).RegisterOnSharedPreferenceChangeListener(this);
         }
 
+        protected override void OnDestroy()
+        {
+            PreferenceManager.GetDefaultSharedPreferences(this.BaseContext).UnregisterOnSharedPreferenceChangeListener(this);
+            base.OnDestroy();
+        }
+
         /// <summary>
         /// Keeps the options consistent: turning off saving the user or the password clears
         /// auto-connect, and turning on auto-connect turns on both save options.

@@ -63,8 +63,8 @@ namespace CloudStorage_Android
                 {
                     fileListFragment = new FileListFragment(dirPath);
                     Android.Support.V4.App.FragmentTransaction transaction = FragmentManager.BeginTransaction();
-                    transaction.Replace(Resource.Id.fragment2, fileListFragment, "fragmentList");
                     transaction.SetCustomAnimations(Android.Resource.Animation.FadeIn, Android.Resource.Animation.FadeOut);
+                    transaction.Replace(Resource.Id.fragment2, fileListFragment, "fragmentList");
                     transaction.Commit();
                 }
             }

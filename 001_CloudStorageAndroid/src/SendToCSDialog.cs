@@ -120,7 +120,7 @@ namespace CloudStorage_Android
             {
                 // Shows the last path segment, e.g. "/a/b" gives "b".
                 _pathLabel.Text = dirPath.Substring(dirPath.LastIndexOf("/") + 1);
-                _uploadbtn.Enabled = true;
+                _uploadbtn.Enabled = _clipFile != null;
             }
 
             // The list is filled at once from the cached listing, then a background refresh fills
@@ -151,7 +151,7 @@ namespace CloudStorage_Android
         }
 
         // Handlers are attached once here. Upload stays disabled until a folder below the root is
-        // entered.
+        // entered, and for good when the shared file could not be had or was refused.
         private void ConfigureSendIntent(Intent intent)
         {
             _uploadbtn.Enabled = false;
@@ -175,9 +175,13 @@ namespace CloudStorage_Android
                 {
                     sharedPath = fileUri.Path;
                 }
+                if (cursor != null)
+                {
+                    cursor.Close();
+                }
 
                 // Files inside the app's own data directory are not accepted and _clipFile stays
-                // null. Any exception here leaves it unset as well.
+                // null. Any exception here leaves it unset as well; LoadDir then keeps Upload off.
                 if (!IsInsideAppDataDir(sharedPath))
                 {
                     _clipFile = sharedPath;

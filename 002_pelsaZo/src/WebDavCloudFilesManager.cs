@@ -99,9 +99,9 @@ namespace pelsaZo
 			result.ETag = "";
 			result.Author = "";
             result.NativeParent = GetPath(file.Parent);
-            // The parent path of a file in the root is "/", so this join yields "//name"; unlike
-            // GetPath, the result is not collapsed.
-            result.NativePath = result.NativeParent + '/'+ file.Name;
+            // The parent path of a file in the root is "/", so its trailing slash is dropped
+            // before the join, giving "/name" as GetPath would.
+            result.NativePath = result.NativeParent.TrimEnd('/') + '/'+ file.Name;
 			return result;
 		}
 		

@@ -65,6 +65,7 @@ namespace Android.App
 
         protected internal virtual void OnCreate(Bundle savedInstanceState) { }
         protected internal virtual void OnRestart() { }
+        protected internal virtual void OnDestroy() { }
         protected internal virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
         protected internal virtual void OnNewIntent(Intent intent) { }
         protected internal virtual Dialog OnCreateDialog(int id) => null;

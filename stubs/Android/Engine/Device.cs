@@ -223,6 +223,7 @@ namespace StandIn
             stack.Remove(activity);
             KeyboardShown = false;
             Event("activity finished: " + activity.GetType().Name);
+            activity.OnDestroy();
             var requester = activity.Requester;
             if (deliverResult && requester != null && activity.RequestCode >= 0)
                 Post(() => DeliverResult(requester, activity.RequestCode, activity.ResultCode, activity.ResultData));

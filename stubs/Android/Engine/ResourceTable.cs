@@ -144,6 +144,7 @@ namespace StandIn
         public bool Contains(string key) { lock (map) return map.ContainsKey(key); }
         public ISharedPreferencesEditor Edit() => new Editor(this);
         public void RegisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener) => listeners.Add(listener);
+        public void UnregisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener) => listeners.Remove(listener);
 
         sealed class Editor : ISharedPreferencesEditor
         {
