@@ -5,7 +5,7 @@
 set -e
 top=$(cd "$(dirname "$0")/.." && pwd)
 run="$top/.run"
-strings="$top/001_CloudStorageAndroid/Resources/values/strings.xml"
+strings="$top/CloudStorage_Android/Resources/values/strings.xml"
 port_of() { sed -nE "s|.*name=\"$1\"[^>]*>[^<]*:([0-9]+).*|\1|p" "$strings"; }
 
 stop() {

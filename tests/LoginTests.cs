@@ -15,7 +15,7 @@ namespace CloudStorage.Tests
             Assert.Contains("activity started: SplashActivity", s.Output);
             Assert.Contains("activity started: LoginActivity", s.Output);
             Assert.Contains("[dialog] \"" + TestEnv.AppString("app_name") + " v1.0\"", s.Output);
-            Assert.Contains(File.ReadAllText(Path.Combine(TestEnv.Root, "001_CloudStorageAndroid", "Assets", "license.txt")), s.Output);
+            Assert.Contains(File.ReadAllText(Path.Combine(TestEnv.Root, "CloudStorage_Android", "Assets", "license.txt")), s.Output);
             s.Do("press positive");
             Assert.DoesNotContain("[dialog]", new DeviceSession(fresh: false).Output);
 

@@ -42,7 +42,7 @@ namespace CloudStorage.Tests
         {
             var s = DeviceSession.LoggedIn();
             var settings = s.Do("menu metSettings");
-            Assert.Contains(": v" + (string)XDocument.Load(Path.Combine(TestEnv.Root, "001_CloudStorageAndroid", "Properties", "AndroidManifest.xml"))
+            Assert.Contains(": v" + (string)XDocument.Load(Path.Combine(TestEnv.Root, "CloudStorage_Android", "Properties", "AndroidManifest.xml"))
                 .Root.Attributes().Single(a => a.Name.LocalName == "versionName"), settings);
             Assert.Contains("% of 5 GB used", settings);
             Assert.Contains("% of 2 GB used", settings);
@@ -67,7 +67,7 @@ namespace CloudStorage.Tests
         [Fact]
         public void HelpClosesTheSettingsAndShowsTheFaqPage()
         {
-            int version = (int)XDocument.Load(Path.Combine(TestEnv.Root, "001_CloudStorageAndroid", "Resources", "values", "integers.xml"))
+            int version = (int)XDocument.Load(Path.Combine(TestEnv.Root, "CloudStorage_Android", "Resources", "values", "integers.xml"))
                 .Root.Elements("integer").Single(e => (string)e.Attribute("name") == "faq_version");
             var s = DeviceSession.LoggedIn();
             var help = s.Do("menu metSettings", "tap helpfaq");

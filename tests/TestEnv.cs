@@ -22,7 +22,7 @@ namespace CloudStorage.Tests
 
         /// <summary>A string of the app's values/strings.xml: the app's settings.</summary>
         public static string AppString(string name) =>
-            XDocument.Load(Path.Combine(Root, "001_CloudStorageAndroid", "Resources", "values", "strings.xml"))
+            XDocument.Load(Path.Combine(Root, "CloudStorage_Android", "Resources", "values", "strings.xml"))
                 .Root.Elements("string").First(e => (string)e.Attribute("name") == name).Value;
 
         static string FindRoot()
