@@ -416,7 +416,7 @@ namespace CloudStorage_Android
 
             // API levels below 11 have no Notification.Builder, so the older constructor is used
             // there.
-            if ((int)Android.OS.Build.VERSION.SdkInt < 11)
+            if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.Honeycomb)
             {
                 notif = new Notification(Resource.Drawable.culb_logo, notifTitle);
                 notif.ContentIntent = contentIntent;
@@ -480,7 +480,7 @@ namespace CloudStorage_Android
             PendingIntent contentIntent = PendingIntent.GetActivity(_context, 0, completedIntent, PendingIntentFlags.UpdateCurrent);
             Notification notif;
 
-            if ((int)Android.OS.Build.VERSION.SdkInt < 11)
+            if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.Honeycomb)
             {
                 notif = new Notification(Resource.Drawable.culb_logo, notifTitle);
                 notif.ContentIntent = contentIntent;

@@ -295,7 +295,7 @@ namespace CloudStorage_Android
             {
                 // From SDK 11, where views have Alpha, the views are faded through it. Below it,
                 // only the text colour changes and the icon is left as it is.
-                if ((int)Android.OS.Build.VERSION.SdkInt >= 11)
+                if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.Honeycomb)
                 {
                     holder.fileImage.Alpha = 0.4f;
                     holder.fileName.Alpha = 0.4f;
@@ -309,7 +309,7 @@ namespace CloudStorage_Android
             }
             else
             {
-                if ((int)Android.OS.Build.VERSION.SdkInt >= 11)
+                if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.Honeycomb)
                 {
                     holder.fileImage.Alpha = 1;
                     holder.fileName.Alpha = 1;

@@ -89,7 +89,7 @@ namespace CloudStorage_Android
 
 			// The ActionBar exists only from API 11. The Up button follows the same rule as the
 			// ".." entry in GetFilesInFolder.
-			if((int)Android.OS.Build.VERSION.SdkInt >= 11)
+			if(Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.Honeycomb)
 				Activity.ActionBar.SetDisplayHomeAsUpEnabled((!ClipboardManager.IsMultiFragment && _currentPath != "/") ||
 					(ClipboardManager.IsMultiFragment && _currentPath.Split('/').Count() > 2));
 		}

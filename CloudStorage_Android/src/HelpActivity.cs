@@ -18,7 +18,7 @@ namespace CloudStorage_Android
     protected override void OnCreate (Bundle savedInstanceState)
     {
       base.OnCreate (savedInstanceState);
-      if ((int)Build.VERSION.SdkInt < 11)
+      if (Build.VERSION.SdkInt < BuildVersionCodes.Honeycomb)
       {
         this.SetTheme (Android.Resource.Style.ThemeBlack);
         RequestWindowFeature (WindowFeatures.NoTitle);

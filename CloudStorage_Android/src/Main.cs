@@ -39,14 +39,14 @@ namespace CloudStorage_Android {
         protected override void OnCreate (Bundle savedInstanceState) {
             base.OnCreate (savedInstanceState);
 
-            if ((int)Build.VERSION.SdkInt < 11) {
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Honeycomb) {
                 this.SetTheme(Android.Resource.Style.ThemeBlack);
                 RequestWindowFeature (WindowFeatures.NoTitle);
             }
          
             SetContentView (Resource.Layout.Main);
 
-            if ((int)Build.VERSION.SdkInt < 11) {
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Honeycomb) {
                 ImageView btBackheader = FindViewById<ImageView> (Resource.Id.ibBackpath);
                 btBackheader.Click += ((sender, e) => {
                     LoadDir ("/");
@@ -114,7 +114,7 @@ namespace CloudStorage_Android {
 
         protected override void OnNewIntent(Intent intent){
             base.OnNewIntent (intent);
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 11) {
+            if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.Honeycomb) {
                 var item = curentMenu.FindItem (Resource.Id.metSearch);
                 var searchView = item.ActionView as Android.Widget.SearchView;
                 searchView.Iconified = true;
@@ -138,7 +138,7 @@ namespace CloudStorage_Android {
             this.curentMenu = menu;
             this.MenuInflater.Inflate(Resource.Menu.MenuCloudStorage, menu);
 
-            if ((int)Build.VERSION.SdkInt >= 11) {
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Honeycomb) {
                 var searchManager = (SearchManager)GetSystemService (Context.SearchService);
                 var searchItem = menu.FindItem (Resource.Id.metSearch);
                 var searchView = searchItem.ActionView as Android.Widget.SearchView;

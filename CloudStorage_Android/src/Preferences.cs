@@ -62,7 +62,7 @@ namespace CloudStorage_Android
             Preference helpPreference = FindPreference("helpfaq");
             // Below API 11 a click event handler is used; on newer levels the activity itself is
             // the click listener. Both paths end in LoadHelp.
-            if ((int)Android.OS.Build.VERSION.SdkInt < 11)
+            if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.Honeycomb)
             {
                 helpPreference.PreferenceClick += (object sender, Preference.PreferenceClickEventArgs args) =>
                 {

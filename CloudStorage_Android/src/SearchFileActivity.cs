@@ -118,7 +118,7 @@ namespace CloudStorage_Android
                     dialog.SetNegativeButton(Resource.String.string_no, (sender, args) => { Finish(); });
                     // The download starts only on Yes; either answer then closes the search screen.
                     dialog.SetPositiveButton(Resource.String.string_yes, 
-                        (sender, args) => { new BackgroundWork(2).Execute(selectedFile.ToString()); Finish(); }
+                        (sender, args) => { new BackgroundWork(BackgroundWork.DownloadWork).Execute(selectedFile.ToString()); Finish(); }
                     );
                     dialog.Create().Show();
                     return;

@@ -77,7 +77,7 @@ namespace CloudStorage_Android
                         Intent logIntent = new Intent();
                         logIntent.SetClass(this, typeof(LoginActivity));
                         logIntent.PutExtra("Log4Share", true);
-                        StartActivityForResult(logIntent, 1);
+                        StartActivityForResult(logIntent, LoginActivity.LogForShare);
                     }
                     else
                     {
@@ -95,7 +95,7 @@ namespace CloudStorage_Android
         {
             base.OnActivityResult(requestCode, resultCode, data);
             // Any other result, including a cancelled login, closes the dialog.
-            if (requestCode == 1 && resultCode == Result.Ok)
+            if (requestCode == LoginActivity.LogForShare && resultCode == Result.Ok)
             {
                 ClipboardManager.CurrentAppContext = this;
 
@@ -230,7 +230,7 @@ namespace CloudStorage_Android
 
         private void UploadFile(string filePath, string remoteFilePath)
         {
-            BackgroundWork work = new BackgroundWork(4);
+            BackgroundWork work = new BackgroundWork(BackgroundWork.UploadWork);
             work.Execute(filePath, remoteFilePath);
             // The dialog closes right after the upload is started; the upload runs in
             // BackgroundWork.
@@ -247,7 +247,7 @@ namespace CloudStorage_Android
 
         private void RefreshCurrentDir()
         {
-            _refreshTask = new BackgroundWork(8);
+            _refreshTask = new BackgroundWork(BackgroundWork.RefreshDirWork);
             _refreshTask.OnFinishTask += OnFilesRefreshed;
             _refreshTask.Execute(_currentPath);
         }

@@ -41,7 +41,7 @@ namespace CloudStorage_Android
 
             // Only an Ok result from the LOGIN_REQ request goes on; any other result or request
             // code is passed to the base class unchanged.
-            if ((int)resultCode == (int)Result.Ok)
+            if (resultCode == Result.Ok)
             {
                 if (requestCode == LOGIN_REQ)
                 {
