@@ -264,18 +264,18 @@ namespace CloudStorage_Android
             // file or a DirInfo.
             if (fileInfo.isFile())
             {
-                var iInfoInner = (fileInfo.isShared() ? ((SharedFileInfo)fileInfo).Size : ((FileInfo)fileInfo).Size); 
+                var size = (fileInfo.isShared() ? ((SharedFileInfo)fileInfo).Size : ((FileInfo)fileInfo).Size); 
 
                 // A size of exactly 1 Kb, 1 Mb or 1 Gb takes that unit. For example, 1024 is shown
                 // as "1.00 Kb", 1536 as "1.50 Kb" and 1023 as "1023.00 bytes".
-                if (iInfoInner >= Gb)
-                    _displaySize = string.Format("{0:0.00} Gb ", iInfoInner / (double)Gb);
-                else if (iInfoInner < Gb && iInfoInner >= Mb)
-                    _displaySize = string.Format("{0:0.00} Mb ", iInfoInner / (double)Mb);
-                else if (iInfoInner < Mb && iInfoInner >= Kb)
-                    _displaySize = string.Format("{0:0.00} Kb ", iInfoInner / (double)Kb);
+                if (size >= Gb)
+                    _displaySize = string.Format("{0:0.00} Gb ", size / (double)Gb);
+                else if (size < Gb && size >= Mb)
+                    _displaySize = string.Format("{0:0.00} Mb ", size / (double)Mb);
+                else if (size < Mb && size >= Kb)
+                    _displaySize = string.Format("{0:0.00} Kb ", size / (double)Kb);
                 else
-                    _displaySize = string.Format("{0:0.00} bytes ", iInfoInner);
+                    _displaySize = string.Format("{0:0.00} bytes ", size);
 
                 holder.fileSize.Text = _displaySize;
             }

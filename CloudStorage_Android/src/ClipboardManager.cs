@@ -31,7 +31,7 @@ namespace CloudStorage_Android
 
         public static bool IsContextOnRootFragment { get; set; }
 
-        public static Intent IsReturnIntent { get; set; }
+        public static Intent ReturnIntent { get; set; }
 
         static ClipboardManager()
         {

@@ -357,16 +357,16 @@ namespace CloudStorage_Android
 
 				public bool CreateDir (string path, string name)
 				{
-						string nathnanme = path;
-						if (!nathnanme.EndsWith ("/")) {
-								nathnanme += "/";
+						string pathName = path;
+						if (!pathName.EndsWith ("/")) {
+								pathName += "/";
 						}
-						nathnanme += name;
+						pathName += name;
 						try {
 								cfm.CreateFolder (new DirInfo {
 										LastModified = DateTime.Now,
 										NativeParent = path.TrimEnd (new char[] { '/' }),
-										NativePath = nathnanme,
+										NativePath = pathName,
 										Status = DirStatus.Normal,
 										Type = DirType.Singletenant
 								});

@@ -98,7 +98,7 @@ namespace CloudStorage_Android {
             webView.Settings.SetRenderPriority (WebSettings.RenderPriority.High);
             webView.Settings.SetAppCacheEnabled (true);
 
-            ClipboardManager.IsReturnIntent = null;
+            ClipboardManager.ReturnIntent = null;
         }
 
 

@@ -103,15 +103,15 @@ namespace CloudStorage_Android
             }
             // Relies on FileSystemItem's string form being a path starting with "/", matching the
             // local path that BackgroundWork builds for downloads.
-            string path1 = externalStoragePath + selectedFile;
+            string localFilePath = externalStoragePath + selectedFile;
             // Files already downloaded open directly; otherwise the user is asked before
             // downloading.
-            if (!System.IO.File.Exists(path1))
+            if (!System.IO.File.Exists(localFilePath))
             {
                 AlertDialog.Builder dialog = new AlertDialog.Builder(this.Activity);
                 dialog.SetTitle(Resource.String.dialog_download_title);
                 dialog.SetIcon(Android.Resource.Drawable.IcDialogInfo);
-                dialog.SetMessage(string.Format(base.Resources.GetText(Resource.String.dialog_download_message), Path.GetFileName(path1)));
+                dialog.SetMessage(string.Format(base.Resources.GetText(Resource.String.dialog_download_message), Path.GetFileName(localFilePath)));
                 dialog.SetCancelable(false);
                 dialog.SetNegativeButton(Resource.String.dialog_button_no, (object sender, DialogClickEventArgs args) => { });
                 dialog.SetPositiveButton(Resource.String.dialog_button_yes, (object sender, DialogClickEventArgs args) =>
@@ -123,7 +123,7 @@ namespace CloudStorage_Android
             }
             else
             {
-                ClipboardManager.OpenFile(path1);
+                ClipboardManager.OpenFile(localFilePath);
             }
         }
     }

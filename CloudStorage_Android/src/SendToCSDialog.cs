@@ -65,7 +65,7 @@ namespace CloudStorage_Android
             {
                 if (Intent.Action.Equals(Intent.ActionSend))
                 {
-                    ClipboardManager.IsReturnIntent = Intent;
+                    ClipboardManager.ReturnIntent = Intent;
                     ConfigureSendIntent(Intent);
 
                     // Without a FileManager instance, LoginActivity is started for result with
