@@ -144,7 +144,7 @@ namespace CloudStorage_Android
        
             if (fileInfo != null && fileInfo.isFile())
             {
-                var fileName = fileInfo.isShared() ? ((SharedFileInfo)fileInfo).Name: ((FileInfo)fileInfo).Name;
+                var fileName = fileInfo.Name;
                 // With no dot, LastIndexOf returns -1, so the whole name is used as the extension.
                 // "a.tar.gz" gives "gz".
                 var ext = fileName.Substring(fileName.LastIndexOf(".") + 1);

@@ -129,7 +129,7 @@ namespace CloudStorage_Android
 			}
 
 			if(selectedFile.isDir()) {
-				var selectedPath = ((pelsaZo.DirInfo)selectedFile).NativePath;
+				var selectedPath = selectedFile.NativePath;
 				ShowDetails(selectedPath);
 				return;
 			}
@@ -589,7 +589,7 @@ namespace CloudStorage_Android
 			// Assumes item 0 is the ".." entry that GetFilesInFolder puts first, so its NativePath
 			// is the parent folder.
 			var pItem = _fileTable.GetItem(0);
-			ShowDetails(((pelsaZo.DirInfo)pItem).NativePath);
+			ShowDetails(pItem.NativePath);
 
 			return true;
 		}

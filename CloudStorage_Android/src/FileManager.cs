@@ -139,13 +139,12 @@ namespace CloudStorage_Android
 				public List<FileSystemItem> getNextDir (string path, bool isFullPath)
 				{
 
-						int nSize = mPathStack.Count;
 						DirInfo aux;
 						if (path != mPathStack.Peek ().NativePath && !isFullPath) {
 								aux = mPathStack.Peek ();
 								foreach (FileSystemItem item in Cache[aux.NativePath]) {
 										if (item.isDir ()) {
-												if (((DirInfo)item).Name == path) {
+												if (item.Name == path) {
 														mPathStack.Push ((DirInfo)item);
 														break;
 												}
@@ -186,11 +185,9 @@ namespace CloudStorage_Android
 						cfm.GetAllItemsInFolder (folderpath, out listDirs, out listFiles);
 						Cache[folderpath].Clear ();
 						foreach (FileInfo finfo in listFiles) {
-								string name = finfo.NativePath;
 								Cache[folderpath].Add (finfo);
 						}
 						foreach (DirInfo dinfo in listDirs) {
-								string name = dinfo.NativePath;
 								Cache[folderpath].Add (dinfo);
 						}
 				}
@@ -380,14 +377,12 @@ namespace CloudStorage_Android
 				{	
 						FileSystemItem targetFile = GetTargetFromCache (path);
 						if (targetFile != null && targetFile.isFile ()) {
-								FileInfo finfo = (FileInfo)targetFile;
 								try {
 										cfm.DeleteFile (path);
 								} catch (Exception e) {
 										return false;
 								}
 						} else if (targetFile != null && targetFile.isDir ()) {
-								DirInfo dir = (DirInfo)targetFile;
 								try {
 										cfm.DeleteFolder (path);
 								} catch (Exception e) {
@@ -484,8 +479,7 @@ namespace CloudStorage_Android
 
 				public float GetTotalSpace (QuotaType type)
 				{
-						float quota = (type == QuotaType.Public) ? quotaPublic : quotaPrivate;
-						return quota;
+						return (type == QuotaType.Public) ? quotaPublic : quotaPrivate;
 				}
 
 				public float GetUsedSpace (QuotaType type)
@@ -497,9 +491,7 @@ namespace CloudStorage_Android
 
 				public void FetchFile (string filepath, string targetPath, OperationProgressCallback fileDownloadDelegate)
 				{
-						String etag, etagEncoding;
-						long filesize;
-						cfm.DownloadFileSync (filepath, targetPath, out etag, out etagEncoding, out filesize, fileDownloadDelegate);
+						cfm.DownloadFileSync (filepath, targetPath, out _, out _, out _, fileDownloadDelegate);
 				}
 
 				public void UploadFile (string filepath, Stream s, OperationProgressCallback fileUploadDelegate)

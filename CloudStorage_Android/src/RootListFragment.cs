@@ -80,7 +80,7 @@ namespace CloudStorage_Android
         public override void OnListItemClick(ListView parent, View view, int position, long id)
         {
             base.OnListItemClick(parent, view, position, id);
-            FileSystemItem selectedFile = (FileSystemItem)_fileTable.GetItem(position);
+            FileSystemItem selectedFile = _fileTable.GetItem(position);
 
             // In multi-selection mode a tap only toggles the selection and never opens the item.
             if (ClipboardManager.MultiSelection)
@@ -91,7 +91,7 @@ namespace CloudStorage_Android
 
             if (selectedFile.isDir())
             {
-                var path = ((DirInfo)selectedFile).NativePath;
+                var path = selectedFile.NativePath;
                 ShowDetails(path);
                 return;
             }

@@ -78,7 +78,7 @@ namespace CloudStorage_Android
             // Listener when you click name in list
             if (selectedFile.isDir())
             {
-                string selectedPath = ((DirInfo)selectedFile).NativePath;
+                string selectedPath = selectedFile.NativePath;
 
                 var dirIntent = new Intent(this, typeof(Main));
                 // If writing through Extras throws, the catch stores "location" with PutExtra

@@ -145,7 +145,7 @@ namespace CloudStorage_Android
 
             if (selectedFile.isDir())
             {
-                string selectedPath = ((DirInfo)selectedFile).NativePath;
+                string selectedPath = selectedFile.NativePath;
                 LoadDir(selectedPath);
             }
         }

@@ -188,8 +188,7 @@ namespace CloudStorage_Android
                     AlertDialog.Builder builder = new AlertDialog.Builder(this)
                         .SetTitle(Resource.String.string_contactlist)
                         .SetItems(groupMembers.ToArray(), ListMemberItemClicked);
-                    AlertDialog alert = builder.Create();
-                    dialog = alert;
+                    dialog = builder.Create();
                     break;
             }
             return dialog;

@@ -66,7 +66,7 @@ namespace pelsaZo
 		/// </summary>
 		private string GetPath(ICloudDirectoryEntry dir)
 		{
-			string result = '/' + (dir.Name == '/'.ToString() ? "" : dir.Name);
+			string result = '/' + (dir.Name == "/" ? "" : dir.Name);
 			if(dir.Parent != null)
 			    result = GetPath(dir.Parent) + result;
 			return result.Replace("//", "/");
@@ -265,7 +265,7 @@ namespace pelsaZo
 				ICloudDirectoryEntry dir;
 				// The root is fetched separately; every other path goes through GetFolder with the
 				// throw-on-error flag set.
-				if(folderPath == '/'.ToString())
+				if(folderPath == "/")
 				{
 				    dir = connection.GetRoot();
 				}else
