@@ -5,7 +5,7 @@ using Xunit;
 
 namespace CloudStorage.Tests
 {
-    /// <summary>Jobs 6-12 and 19: open, create folder, upload, refresh, rename, delete, cut and paste, each in a folder of its own.</summary>
+    /// <summary>Open, create folder, upload (and its finished notification), refresh, rename, delete, cut and paste, each in a folder of its own.</summary>
     public class FileJobTests : IDisposable
     {
         // A unique folder in the storage's /Private and on the device's /sdcard; both removed after the test.
